@@ -1,0 +1,83 @@
+// The example: the host plays a short match against the computer, as a player would, and prints what
+// the screen shows.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		UnityEngine.Random.InitState(args.Length > 0 ? int.Parse(args[0]) : 7);
+		OfflineMatch();
+	}
+
+	static void OfflineMatch()
+	{
+		GameManager gm = Scenes.Managers();
+		Engine.Frame();
+		gm.Player1_Name = "You";
+		gm.Player2_Name = "Computer";
+		gm.reachToWin = 2;
+		gm.isPlayer2Computer = true;
+		gm.typeOfCourt = 1;
+		// The player's saved items: colours 10 (speed), 11 (goal) and 12 (strength); the computer's own.
+		PlayerPrefs.SetInt("ColorHair_Player", 10);
+		PlayerPrefs.SetInt("ColorHat_Player", 10);
+		PlayerPrefs.SetInt("ColorRacket_Player", 10);
+		PlayerPrefs.SetInt("ColorShirt_Player", 11);
+		PlayerPrefs.SetInt("ColorQuan_Player", 12);
+		Scenes.Characters(gm, new int[] { 0, 2, 4, 1, 0, 1, 1, 0, 0, 1, 2, 0, 0, 0, 0, 1, 7, 1, 5, 1, 3, 0, 0, 0, 0, 1, 1, 1, 1 });
+		Console.WriteLine("You: speed " + gm.Player1_Speed + ", goal " + gm.Player1_Goal + ", strength " + gm.Player1_Strong + "; Computer: speed " + gm.Player2_Speed + ", goal " + gm.Player2_Goal + ", strength " + gm.Player2_Strong);
+		PlayerPrefs.SetInt("myenergy", 100);
+		SceneController sc = Scenes.OfflineMatch();
+		new ButtonPress().PlayAgain();
+		Watch watch = new Watch(sc);
+		Scenes.afterFrame = watch.Print;
+		Scenes.Frames(100);
+		Console.WriteLine("[press] Ready");
+		sc.ready();
+		Human human = new Human(sc);
+		GameObject statistic = Scenes.Child(GameObject.Find("Canvas"), "MATCHSTATISTIC");
+		for (int i = 0; i < 50000; i++)
+		{
+			if (statistic.activeSelf)
+			{
+				if (gm.Player1NumberCurrentWonGames == gm.reachToWin || gm.Player2NumberCurrentWonGames == gm.reachToWin) break;
+				Console.WriteLine("[press] Continue");
+				statistic.GetComponent<ButtonPress>().Continue();
+			}
+			human.earliness = UnityEngine.Random.Range(-0.05f, 0.2f);
+			human.Step();
+		}
+		Console.WriteLine("Match statistics:");
+		foreach (Transform line in Scenes.Child(GameObject.Find("Canvas"), "MATCHSTATISTIC").transform)
+		{
+			Console.WriteLine("  " + line.name + ": " + line.GetComponent<Text>().text);
+		}
+	}
+}
+
+// Prints each change of what the screen shows.
+class Watch
+{
+	readonly SceneController sc;
+	string last = "";
+	string lastInfo = "";
+	string lastHow = "";
+	string lastSpeed = "";
+
+	public Watch(SceneController sc) { this.sc = sc; }
+
+	public void Print()
+	{
+		string board = sc.player1name.text + " " + sc.player1game.text + " " + sc.player1point.text + " | " + sc.player2name.text + " " + sc.player2game.text + " " + sc.player2point.text;
+		if (board != last) Console.WriteLine("[t=" + Time.time.ToString("0.00") + "] score " + (last = board));
+		Text info = sc.fault_text;
+		string i = info.gameObject.activeInHierarchy ? info.text : "";
+		if (i != lastInfo && i != "") Console.WriteLine("[t=" + Time.time.ToString("0.00") + "] INFO " + i);
+		lastInfo = i;
+		if (sc.SpeedText.text != lastSpeed) Console.WriteLine("[t=" + Time.time.ToString("0.00") + "] speed board " + (lastSpeed = sc.SpeedText.text));
+		if (sc.howgood.text != lastHow) Console.WriteLine("[t=" + Time.time.ToString("0.00") + "] hit " + (lastHow = sc.howgood.text));
+	}
+}
