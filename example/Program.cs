@@ -14,27 +14,18 @@ public static class Program
 
 	static void OfflineMatch()
 	{
-		GameManager gm = Scenes.Managers();
-		Engine.Frame();
-		gm.Player1_Name = "You";
-		gm.Player2_Name = "Computer";
-		gm.reachToWin = 2;
-		gm.isPlayer2Computer = true;
-		gm.typeOfCourt = 1;
-		// The player's saved items: colours 10 (speed), 11 (goal) and 12 (strength); the computer's own.
-		PlayerPrefs.SetInt("ColorHair_Player", 10);
-		PlayerPrefs.SetInt("ColorHat_Player", 10);
-		PlayerPrefs.SetInt("ColorRacket_Player", 10);
-		PlayerPrefs.SetInt("ColorShirt_Player", 11);
-		PlayerPrefs.SetInt("ColorQuan_Player", 12);
-		Scenes.Characters(gm, new int[] { 0, 2, 4, 1, 0, 1, 1, 0, 0, 1, 2, 0, 0, 0, 0, 1, 7, 1, 5, 1, 3, 0, 0, 0, 0, 1, 1, 1, 1 });
+		SceneController sc = Scenes.QuickMatch(2);
+		GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
 		Console.WriteLine("You: speed " + gm.Player1_Speed + ", goal " + gm.Player1_Goal + ", strength " + gm.Player1_Strong + "; Computer: speed " + gm.Player2_Speed + ", goal " + gm.Player2_Goal + ", strength " + gm.Player2_Strong);
-		PlayerPrefs.SetInt("myenergy", 100);
-		SceneController sc = Scenes.OfflineMatch();
-		new ButtonPress().PlayAgain();
+		PlayerPrefs.SetInt("myenergy", 70);
 		Watch watch = new Watch(sc);
 		Scenes.afterFrame = watch.Print;
-		Scenes.Frames(100);
+		foreach (int boost in new[] { 2, 3 })
+		{
+			sc.Increase(boost);
+			Scenes.Frame();
+			Console.WriteLine("[press] Boost " + boost + ": energy " + sc.energy.text + ", speed " + gm.Player1_Speed_TMP + ", goal " + gm.Player1_Goal_TMP + ", strength " + gm.Player1_Strong_TMP + ", sound " + AudioManager.instance.SFX.played[AudioManager.instance.SFX.played.Count - 1].name);
+		}
 		Console.WriteLine("[press] Ready");
 		sc.ready();
 		Human human = new Human(sc);

@@ -36,6 +36,12 @@ public static class Scenes
 		return go;
 	}
 
+	// What the screen shows of a script's inner state (the ball's timing, the player's phase).
+	public static T Seen<T>(object script, string field)
+	{
+		return (T)script.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(script);
+	}
+
 	public static GameObject Child(GameObject parent, string name)
 	{
 		foreach (Transform child in parent.transform)
@@ -208,6 +214,34 @@ public static class Scenes
 		sc.Shade = GameObject.Find("GameManager").GetComponent<GameManager>().Ball.GetComponent<BallOnCollisionEnter>().Shade;
 	}
 
+	// The menu's way into a quick match: the GameManager's match fields, both characters, then the scene
+	// with its demo running (the camera flying in) until the player presses Ready.
+	public static SceneController QuickMatch(int reachToWin, bool tutorial = true)
+	{
+		GameManager gm = Managers();
+		Frame();
+		if (!tutorial)
+		{
+			PlayerPrefs.SetInt("howtoplay", 0);
+		}
+		gm.Player1_Name = "You";
+		gm.Player2_Name = "Computer";
+		gm.reachToWin = reachToWin;
+		gm.isPlayer2Computer = true;
+		gm.typeOfCourt = 1;
+		// The player's saved items: colours 10 (speed), 11 (goal) and 12 (strength); the computer's own.
+		PlayerPrefs.SetInt("ColorHair_Player", 10);
+		PlayerPrefs.SetInt("ColorHat_Player", 10);
+		PlayerPrefs.SetInt("ColorRacket_Player", 10);
+		PlayerPrefs.SetInt("ColorShirt_Player", 11);
+		PlayerPrefs.SetInt("ColorQuan_Player", 12);
+		Characters(gm, new int[] { 0, 2, 4, 1, 0, 1, 1, 0, 0, 1, 2, 0, 0, 0, 0, 1, 7, 1, 5, 1, 3, 0, 0, 0, 0, 1, 1, 1, 1 });
+		SceneController sc = OfflineMatch();
+		new ButtonPress().PlayAgain();
+		Frames(100);
+		return sc;
+	}
+
 	// The offline match scene: SceneController against the computer.
 	public static SceneController OfflineMatch()
 	{
@@ -232,7 +266,7 @@ public class Human
 
 	public Human(SceneController sc) { this.sc = sc; }
 
-	T Seen<T>(string field) { return (T)typeof(SceneController).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sc); }
+	T Seen<T>(string field) { return Scenes.Seen<T>(sc, field); }
 
 	// One step of play: a gesture if one is due, else one frame.
 	public void Step()
