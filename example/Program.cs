@@ -6,10 +6,40 @@ using UnityEngine.UI;
 
 public static class Program
 {
+	// dotnet run --project example [-- SCENE [SEED]]: SCENE is match (the default) or characters.
 	public static void Main(string[] args)
 	{
-		UnityEngine.Random.InitState(args.Length > 0 ? int.Parse(args[0]) : 7);
-		OfflineMatch();
+		string scene = args.Length > 0 ? args[0] : "match";
+		UnityEngine.Random.InitState(args.Length > 1 ? int.Parse(args[1]) : 7);
+		if (scene == "characters") Characters();
+		else OfflineMatch();
+	}
+
+	// Two saved profiles made into characters: the pieces shown with their textures, and the stats.
+	static void Characters()
+	{
+		GameManager gm = Scenes.Managers();
+		Scenes.Frame();
+		CharacterCustom cc = gm.GetComponent<CharacterCustom>();
+		int[][] profiles =
+		{
+			new[] { 1, 2, 3, 0, 1, 1, 2, 0, 1, 1, 1, 0, 1, 1, 10, 1, 11, 2, 12, 1, 4, 1, 1, 0, 1, 1, 7, 1, 1 },
+			new[] { 0, 3, 9, 2, 5, 2, 1, 0, 1, 2, 6, 1, 8, 0, 1, 0, 1, 1, 2, 3, 3, 0, 1, 1, 4, 1, 1, 0, 1 },
+		};
+		foreach (int[] profile in profiles)
+		{
+			for (int i = 0; i < profile.Length; i++) PlayerPrefs.SetInt(cc.nameItems[i], profile[i]);
+			cc.MakeCharacter(ref gm.Player1CurrentCharacter);
+			cc.Up(1);
+			Scenes.Frame();
+			Console.WriteLine(gm.Player1CurrentCharacter.name + ": speed " + gm.Player1_Speed + ", goal " + gm.Player1_Goal + ", strength " + gm.Player1_Strong);
+			foreach (Transform piece in gm.Player1CurrentCharacter.transform)
+			{
+				Renderer r = piece.GetComponent<Renderer>();
+				string texture = r == null || r.material.mainTexture == null ? "" : " " + r.material.mainTexture.name;
+				Console.WriteLine("  " + piece.name + (piece.gameObject.activeSelf ? " shown" + texture : " hidden"));
+			}
+		}
 	}
 
 	static void OfflineMatch()
