@@ -2,6 +2,7 @@
 // the screen shows.
 using System;
 using UnityEngine;
+using UnityEngine.Networking;
 using UnityEngine.UI;
 
 public static class Program
@@ -12,8 +13,106 @@ public static class Program
 		string scene = args.Length > 0 ? args[0] : "match";
 		UnityEngine.Random.InitState(args.Length > 1 ? int.Parse(args[1]) : 7);
 		if (scene == "characters") Characters();
+		else if (scene == "menu") Menu();
 		else OfflineMatch();
 	}
+
+	static int Scene() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex; }
+
+	static string Prefs(params string[] keys)
+	{
+		string line = "";
+		foreach (string key in keys) line += " " + key + "=" + (key == "thefastestspeed" ? PlayerPrefs.GetFloat(key).ToString() : PlayerPrefs.GetInt(key).ToString());
+		return line;
+	}
+
+	// The menu's jobs, each from its start: the loading screens, the buttons, a tournament, a match's end.
+	static void Menu()
+	{
+		Transform bar = Scenes.Make<Loading>("LoadingBar").transform;
+		Scenes.Frames(75);
+		Console.WriteLine("[loading] bar " + bar.localScale.x.ToString("0.00") + " at t=" + Time.time.ToString("0.0"));
+		Scenes.Frames(105);
+		Console.WriteLine("[loading] scene " + Scene() + " loaded at t=" + Time.time.ToString("0.0"));
+
+		GameManager gm = Scenes.Managers();
+		Scenes.Frame();
+		Console.WriteLine("[first start] profile:" + Prefs("mymmr", "myenergy", "mycoins", "howtoplay", "isFirstTime"));
+		Scenes.Characters(gm, new int[29]);
+		ButtonPress buttons = Scenes.Make<ButtonPress>("Buttons");
+		buttons.warning2 = Scenes.Make<Text>("warning2", null, false);
+		buttons.LoadScene(18);
+		Scenes.Frame();
+		Console.WriteLine("[press] level 18 at profile level 0: scene " + Scene() + ", warning shown " + buttons.warning2.gameObject.activeSelf);
+		Scenes.Frames(120);
+		Console.WriteLine("  2.4 s later the warning is shown " + buttons.warning2.gameObject.activeSelf);
+		buttons.remember(5);
+		buttons.LoadScene(-7);
+		Scenes.Frame();
+		Console.WriteLine("[press] level -7: scene " + Scene() + ", tap " + Last(AudioManager.instance.SFX) + ", player at " + gm.Player1CurrentCharacter.transform.position);
+		buttons = Scenes.Make<ButtonPress>("Buttons");
+		buttons.loadremember();
+		Scenes.Frame();
+		Console.WriteLine("[press] back to the remembered scene: " + Scene() + ", players left " + GameObject.FindGameObjectsWithTag("Player").Length);
+		Scenes.Make<UnityAds>("Advertisment");
+		buttons = Scenes.Make<ButtonPress>("Buttons");
+		buttons.watchadd();
+		buttons.pause();
+		Console.WriteLine("[press] watch an ad: requests " + GameObject.Find("Advertisment").GetComponent<UnityAds>().rewardedAdRequests + " (no reward here); pause: time scale " + Time.timeScale);
+		buttons.pause();
+
+		NetworkManager matchmaker = Scenes.Matchmaker();
+		Scenes.Make<LoadLevelOnClick>("Back").LoadScene(-1);
+		Scenes.Frame();
+		Console.WriteLine("[press] back from matchmaking: scene " + Scene() + ", host stops " + matchmaker.hostStops + ", client stops " + matchmaker.clientStops + ", matchmaker gone " + (matchmaker == null));
+
+		// A tournament final: the menu opened it, the scene holds the match; the last point is played.
+		Scenes.Characters(gm, new int[29]);
+		PlayerPrefs.SetInt("whichtour", 2);
+		PlayerPrefs.SetInt("CurrentRound", 4);
+		PlayerPrefs.SetInt("Prize", 5000);
+		gm.isOnTournaments = true;
+		gm.reachToWin = 1;
+		gm.Player1_Name = "You";
+		gm.Player2_Name = "Rafa";
+		Scenes.Canvas();
+		gm.Player1CurrentPoint = 40;
+		gm.WhoWinLastPoint = 1;
+		Scenes.Frames(240);
+		Console.WriteLine("[tournament] final won:" + Prefs("mymoney", "moneyearned", "2won", "CurrentRound") + ", time scale " + Time.timeScale);
+		Scenes.Child(GameObject.Find("Canvas"), "MATCHSTATISTIC").GetComponent<ButtonPress>().Continue();
+		Scenes.Frame();
+		Console.WriteLine("[press] Continue: scene " + Scene());
+		Loading_Intro intro = Scenes.Make<Loading_Intro>("LoadingBar");
+		intro.level = 3;
+		intro.duration = 0.5f;
+		gm.Player1NumberCurrentWonGames = 0;
+		Scenes.Frames(30);
+		Console.WriteLine("[loading] intro to level 3 during a tournament: scene " + Scene() + ", players left " + GameObject.FindGameObjectsWithTag("Player").Length);
+
+		// A quick match's end, offline: the statistics, then Continue to the level-up panel.
+		gm.isOnTournaments = false;
+		PlayerPrefs.SetInt("qmg", 40);
+		PlayerPrefs.SetInt("qme", 60);
+		PlayerPrefs.SetInt("currentpointlevel", 70);
+		SceneController sc = Scenes.QuickMatch(1, false);
+		gm = GameObject.Find("GameManager").GetComponent<GameManager>();
+		sc.ready();
+		Scenes.Frames(150);
+		gm.Player1CurrentPoint = 40;
+		gm.WhoWinLastPoint = 1;
+		Scenes.Frames(240);
+		Console.WriteLine("[match] " + sc.fault_text.text + "; time scale " + Time.timeScale + ", career:" + Prefs("numberofmatches", "numberofmatcheswon", "numberofpointswon", "bonuscoins", "bonusexp"));
+		GameObject statistic = Scenes.Child(GameObject.Find("Canvas"), "MATCHSTATISTIC");
+		foreach (Transform line in statistic.transform)
+		{
+			Console.WriteLine("  " + line.name + ": " + line.GetComponent<Text>().text);
+		}
+		statistic.GetComponent<ButtonPress>().Continue();
+		Console.WriteLine("[press] Continue: LEVELUP shown " + Scenes.Child(GameObject.Find("Canvas"), "LEVELUP").activeSelf + ", banner requests " + AdmobVNTIS.bannerRequests + "," + Prefs("mycoins", "currentpointlevel", "ProfileLevel", "bonuscoins"));
+	}
+
+	static string Last(AudioSource source) { return source.played[source.played.Count - 1].name; }
 
 	// Two saved profiles made into characters: the pieces shown with their textures, and the stats.
 	static void Characters()

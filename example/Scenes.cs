@@ -218,7 +218,8 @@ public static class Scenes
 	// with its demo running (the camera flying in) until the player presses Ready.
 	public static SceneController QuickMatch(int reachToWin, bool tutorial = true)
 	{
-		GameManager gm = Managers();
+		GameObject kept = GameObject.Find("GameManager");
+		GameManager gm = kept == null ? Managers() : kept.GetComponent<GameManager>();
 		Frame();
 		if (!tutorial)
 		{
@@ -240,6 +241,16 @@ public static class Scenes
 		new ButtonPress().PlayAgain();
 		Frames(100);
 		return sc;
+	}
+
+	// The matchmaking screen's network object, kept across loads as UNet's NetworkManager is.
+	public static NetworkManager Matchmaker()
+	{
+		GameObject go = Make("Matchmaker", null, "Finish");
+		go.AddComponent<DontDestroyOnLoad>();
+		NetworkManager manager = go.AddComponent<NetworkManager>();
+		manager.matchMaker = go.AddComponent<UnityEngine.Networking.Match.NetworkMatch>();
+		return manager;
 	}
 
 	// The offline match scene: SceneController against the computer.

@@ -83,7 +83,7 @@ namespace UnityEngine.SceneManagement
 		internal static int active;
 
 		// The scene is swapped at the end of the frame, as in Unity.
-		public static void LoadScene(int sceneBuildIndex) { Engine.sceneToLoad = sceneBuildIndex; }
+		public static void LoadScene(int sceneBuildIndex) { Engine.scenesToLoad.Enqueue(sceneBuildIndex); }
 		public static Scene GetActiveScene()
 		{
 			return new Scene { buildIndex = active, name = active < Engine.sceneNames.Length ? Engine.sceneNames[active] : active.ToString() };

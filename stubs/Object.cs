@@ -143,6 +143,11 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
+			if (!gameObject.activeInHierarchy)
+			{
+				Debug.Log("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+				return null;
+			}
 			Engine.Routine r = new Engine.Routine { body = routine };
 			coroutines.Add(r);
 			Engine.Advance(this, r);
