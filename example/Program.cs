@@ -14,6 +14,7 @@ public static class Program
 		UnityEngine.Random.InitState(args.Length > 1 ? int.Parse(args[1]) : 7);
 		if (scene == "characters") Characters();
 		else if (scene == "menu") Menu();
+		else if (scene == "online") Online();
 		else OfflineMatch();
 	}
 
@@ -110,6 +111,126 @@ public static class Program
 		}
 		statistic.GetComponent<ButtonPress>().Continue();
 		Console.WriteLine("[press] Continue: LEVELUP shown " + Scenes.Child(GameObject.Find("Canvas"), "LEVELUP").activeSelf + ", banner requests " + AdmobVNTIS.bannerRequests + "," + Prefs("mycoins", "currentpointlevel", "ProfileLevel", "bonuscoins"));
+	}
+
+	static string Sent()
+	{
+		string line = string.Join(", ", NetworkBehaviour.sent);
+		NetworkBehaviour.sent.Clear();
+		return line;
+	}
+
+	// The matchmaking screen and both online match scenes, each on the host and the client.
+	static void Online()
+	{
+		Scenes.Managers();
+		EOMO_Manager screen = Scenes.Matchmaking();
+		NetworkManager manager = screen.GetComponent<NetworkManager>();
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Scenes.Frame();
+		screen.starttosearch();
+		Console.WriteLine("[matchmaking] offline, search pressed: searching " + screen.searching + ", tap " + Last(AudioManager.instance.SFX));
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Scenes.Frame();
+		screen.starttosearch();
+		Console.WriteLine("[matchmaking] online, search pressed: searching " + screen.searching + ", find button shown " + screen.findingbutton.gameObject.activeSelf);
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Scenes.Frames(50);
+		Console.WriteLine("[matchmaking] 1 s offline: warning " + screen.textwarninternet.gameObject.activeSelf + ", searching " + screen.searching);
+		Scenes.Frames(55);
+		Console.WriteLine("[matchmaking] 2 s offline: warning " + screen.textwarninternet.gameObject.activeSelf + ", searching " + screen.searching + ", host stops " + manager.hostStops + ", client stops " + manager.clientStops + ", match maker " + (manager.matchMaker == null ? "dropped" : "kept"));
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Scenes.Frame();
+		screen.starttosearch();
+		screen.cancelsearch();
+		Console.WriteLine("[matchmaking] cancel: searching " + screen.searching + ", host stops " + manager.hostStops + ", client stops " + manager.clientStops);
+		screen.hosted = true;
+		Application.Quit();
+		Console.WriteLine("[matchmaking] quit while hosting: host stops " + manager.hostStops + ", client stops " + manager.clientStops);
+
+		Engine.Clear();
+		InterfaceDatas client = Scenes.OnlinePeer(true);
+		SceneControllerOnlineFinal final = Scenes.OnlineFinal();
+		GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
+		Datas datas = GameObject.Find("Datas").GetComponent<Datas>();
+		Scenes.Frame();
+		final.matchready();
+		client.CallCmdmatchreadyclient();
+		Scenes.Frame();
+		Console.WriteLine("[final, host] match ready: server " + datas.matchreadyserver + ", client " + datas.matchreadyclient + ", both " + datas.readyforprematch + "; on the network: " + Sent());
+		final.ready();
+		Serve(final, gm);
+		Console.WriteLine("[final, host] serve: " + final.SpeedText.text + "; on the network: " + Sent());
+		client.CallCmdwin2();
+		client.CallCmdwin3();
+		Scenes.Frames(120);
+		client.CallCmdwin4();
+		Scenes.Frames(5);
+		Console.WriteLine("[final, host] the client's player missed (win2, win3, win4 received): " + final.fault_text.text);
+		Serve(final, gm);
+		Sent();
+		client.CallCmdplayer2return();
+		client.CallCmdplayer2return2(1.2f, new Vector3(1f, 0.07f, -10f), false, false, new Vector3(1f, 0f, -11f), new Vector3(0f, 0f, 12f), 0.17f);
+		Scenes.Frames(200);
+		Console.WriteLine("[final, host] the client returned, the host's player missed: " + final.howgood.text + "; on the network: " + Sent() + "; score " + gm.Player1CurrentPoint + " - " + gm.Player2CurrentPoint);
+
+		// The client's side of the final scene: the host's serve arrives as the host played it.
+		Engine.Clear();
+		InterfaceDatas host = Scenes.OnlinePeer(false);
+		final = Scenes.OnlineFinal();
+		Scenes.Frame();
+		final.matchready();
+		Console.WriteLine("[final, client] match ready: on the network: " + Sent() + " (no server in this process: it reaches nobody)");
+		final.ready();
+		Scenes.Frames(150);
+		host.Rpcplayer1toss();
+		Scenes.Frames(30);
+		host.Rpcplayer1serve();
+		Scenes.Frames(12);
+		host.Rpcplayer1serve5();
+		host.Rpcplayer1serve7(0.9f, new Vector3(1.5f, 0.07f, 4f), false, false, new Vector3(0f, 0f, -12f), new Vector3(1.2f, 0f, 12.5f), 0.17f);
+		Console.WriteLine("[final, client] the host's serve received: ball at " + final.BALL.transform.position + " flying " + final.BALL.GetComponent<Rigidbody>().velocity + ", to land at " + final.Target + ", the client's player to " + final.PLAYER2DESTINATION + ", ball due at t=" + final.PERFECTTIME.ToString("0.00") + " (now " + Time.time.ToString("0.00") + ")");
+		for (int i = 0; i < 200 && final.PLAYER2.transform.position != final.PLAYER2DESTINATION; i++)
+		{
+			Scenes.Frame();
+		}
+		Console.WriteLine("[final, client] the client's player reached " + final.PLAYER2.transform.position + " at t=" + Time.time.ToString("0.00") + ", ball at " + final.BALL.transform.position);
+
+		// The first online scene: it waits for both players, then sets the match up and plays the host's side.
+		Engine.Clear();
+		client = Scenes.OnlinePeer(true);
+		SceneControllerOnline first = Scenes.OnlineFirst();
+		gm = GameObject.Find("GameManager").GetComponent<GameManager>();
+		datas = GameObject.Find("Datas").GetComponent<Datas>();
+		Scenes.Frames(50);
+		Console.WriteLine("[first, host] waiting: prepared " + first.didprepare + ", online " + gm.isOnline);
+		datas.Networkmatchreadyserver = true;
+		client.CallCmdmatchreadyclient();
+		Scenes.Frames(2);
+		Console.WriteLine("[first, host] both ready: prepared " + first.didprepare + ", online " + gm.isOnline + ", games to win " + gm.reachToWin + ", names " + first.player1name.text + " / " + first.player2name.text);
+		Sent();
+		Scenes.Frames(100);
+		Finger.Tap(new Vector2(900, 300));
+		Scenes.Frames(10);
+		Finger.Swipe(new Vector2(900, 300), new Vector2(880, 500));
+		Scenes.Frames(20);
+		Console.WriteLine("[first, host] serve: " + first.SpeedText.text + "; on the network: " + Sent());
+	}
+
+	// The host's player serves once the ball waits in the hand: a tap to toss, a swipe to strike.
+	static void Serve(SceneControllerOnlineFinal sc, GameManager gm)
+	{
+		for (int i = 0; i < 1000 && !(sc.atbeginingstage && !sc.click_toss && Time.time - sc.t1 > 0.5f && !gm.displayscore && !gm.displayscore2); i++)
+		{
+			Scenes.Frame();
+		}
+		Finger.Tap(new Vector2(900, 300));
+		while (Time.time < sc.PERFECTTIME - 0.02f)
+		{
+			Scenes.Frame();
+		}
+		Finger.Swipe(new Vector2(900, 300), new Vector2(880, 500));
+		Scenes.Frames(20);
 	}
 
 	static string Last(AudioSource source) { return source.played[source.played.Count - 1].name; }

@@ -238,7 +238,7 @@ public static class Scenes
 		PlayerPrefs.SetInt("ColorQuan_Player", 12);
 		Characters(gm, new int[] { 0, 2, 4, 1, 0, 1, 1, 0, 0, 1, 2, 0, 0, 0, 0, 1, 7, 1, 5, 1, 3, 0, 0, 0, 0, 1, 1, 1, 1 });
 		SceneController sc = OfflineMatch();
-		new ButtonPress().PlayAgain();
+		Make<ButtonPress>("Play").PlayAgain();
 		Frames(100);
 		return sc;
 	}
@@ -251,6 +251,96 @@ public static class Scenes
 		NetworkManager manager = go.AddComponent<NetworkManager>();
 		manager.matchMaker = go.AddComponent<UnityEngine.Networking.Match.NetworkMatch>();
 		return manager;
+	}
+
+	// A player's FakePlayer as UNet spawns it on this peer: its network id and roles.
+	public static InterfaceDatas FakePlayer(uint netId, bool server, bool local)
+	{
+		GameObject go = Make("FakePlayer", null, "FakePlayer", false);
+		NetworkIdentity id = go.AddComponent<NetworkIdentity>();
+		id.netId = netId;
+		id.isServer = server;
+		id.isClient = true;
+		id.isLocalPlayer = local;
+		InterfaceDatas messages = go.AddComponent<InterfaceDatas>();
+		go.SetActive(true);
+		return messages;
+	}
+
+	// An online match's start, on the host (player 1, the server) or on the client (player 2): the GameManager
+	// as the matchmaking left it, the Datas object, both players' FakePlayers; returns the remote one.
+	public static InterfaceDatas OnlinePeer(bool host)
+	{
+		GameManager gm = Managers();
+		Frame();
+		PlayerPrefs.SetInt("howtoplay", 0);
+		gm.Player1_Name = "Host";
+		gm.Player2_Name = "Client";
+		gm.reachToWin = 1;
+		gm.WhoIAm = host ? 1 : 2;
+		Characters(gm, new int[29]);
+		Make<ButtonPress>("Play").PlayAgain();
+		GameObject go = Make("Datas", null, "Untagged", false);
+		NetworkIdentity id = go.AddComponent<NetworkIdentity>();
+		id.isServer = host;
+		id.isClient = true;
+		go.AddComponent<Datas>();
+		go.SetActive(true);
+		FakePlayer(host ? 1u : 2u, host, true);
+		return FakePlayer(host ? 2u : 1u, host, false);
+	}
+
+	// The final online match scene: SceneControllerOnlineFinal, with the Canvas and the match's objects; the
+	// GameManager online, as the first online scene left it.
+	public static SceneControllerOnlineFinal OnlineFinal()
+	{
+		GameObject.Find("GameManager").GetComponent<GameManager>().isOnline = true;
+		GameObject canvas = Canvas();
+		GameObject root = Make("Scene");
+		GameObject go = Make("SceneController", null, "Untagged", false);
+		go.AddComponent<AudioSource>();
+		SceneControllerOnlineFinal sc = go.AddComponent<SceneControllerOnlineFinal>();
+		Match(sc, canvas, root.transform);
+		Fill(sc, canvas.transform);
+		go.SetActive(true);
+		return sc;
+	}
+
+	// The first online match scene: SceneControllerOnline, a NetworkBehaviour that waits for both players.
+	public static SceneControllerOnline OnlineFirst()
+	{
+		GameObject canvas = Canvas();
+		GameObject go = Make("OnlineSceneController", null, "Untagged", false);
+		go.AddComponent<AudioSource>();
+		go.AddComponent<NetworkIdentity>();
+		SceneControllerOnline sc = go.AddComponent<SceneControllerOnline>();
+		GameObject camera = Make("Main Camera", null, "MainCamera");
+		sc.cm = camera.AddComponent<Camera>();
+		sc.c1 = Make("Court1", null, "Untagged", false);
+		sc.c2 = Make("Court2", null, "Untagged", false);
+		sc.c3 = Make("Court3", null, "Untagged", false);
+		sc.Ground = Make("Ground", null, "Untagged", false);
+		sc.datas = GameObject.Find("Datas").GetComponent<Datas>();
+		Image board = Make<Image>("SpeedBoard", canvas.transform);
+		board.gameObject.AddComponent<SpeedBoard>();
+		sc.SpeedBoard = board;
+		Fill(sc, canvas.transform);
+		go.SetActive(true);
+		return sc;
+	}
+
+	// The matchmaking screen: the Matchmaker with EOMO_Manager, beside the connection watcher.
+	public static EOMO_Manager Matchmaking()
+	{
+		Make<InternetChecker>("InternetChecker");
+		NetworkManager manager = Matchmaker();
+		GameObject go = manager.gameObject;
+		go.SetActive(false);
+		EOMO_Manager screen = go.AddComponent<EOMO_Manager>();
+		Fill(screen, Make("MatchmakingCanvas").transform);
+		screen.textwarninternet.gameObject.SetActive(false);
+		go.SetActive(true);
+		return screen;
 	}
 
 	// The offline match scene: SceneController against the computer.

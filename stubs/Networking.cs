@@ -36,12 +36,16 @@ namespace UnityEngine.Networking
 		public bool isClient { get { return identity != null && identity.isClient; } }
 		public bool isLocalPlayer { get { return identity != null && identity.isLocalPlayer; } }
 
+		// The stand-in's record of the messages sent, in order.
+		public static readonly List<string> sent = new List<string>();
+
 		public virtual bool OnSerialize(NetworkWriter writer, bool initialState) { return false; }
 		public virtual void OnDeserialize(NetworkReader reader, bool initialState) { }
 
 		// What the weaver's CallCmdX sends: runs CmdX on the server's object.
 		protected void SendCommandInternal(string cmdName, params object[] args)
 		{
+			sent.Add(cmdName);
 			foreach (NetworkBehaviour peer in Peers()) if (peer.isServer) Invoke(peer, cmdName, args);
 		}
 
@@ -49,6 +53,7 @@ namespace UnityEngine.Networking
 		protected void SendRPCInternal(string rpcName, params object[] args)
 		{
 			if (!isServer) return;
+			sent.Add(rpcName);
 			foreach (NetworkBehaviour peer in Peers()) if (peer.isClient) Invoke(peer, rpcName, args);
 		}
 

@@ -142,6 +142,10 @@ public class InterfaceDatas : NetworkBehaviour
 		{
 			final.INFO.gameObject.SetActive(true);
 		}
+		else
+		{
+			fault.enabled = true;
+		}
 	}
 
 	// The return's swing, as the hitter played it.

@@ -1,0 +1,214 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using Xunit;
+
+public class OnlineTests : World
+{
+	GameManager Manager() { return GameObject.Find("GameManager").GetComponent<GameManager>(); }
+
+	// The host's player serves once the ball waits in the hand: a tap to toss, a swipe at the ball's top.
+	static void Serve(SceneControllerOnlineFinal sc)
+	{
+		GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
+		for (int i = 0; i < 1000 && !(sc.atbeginingstage && !sc.click_toss && Time.time - sc.t1 > 0.5f && !gm.displayscore && !gm.displayscore2); i++) Scenes.Frame();
+		Finger.Tap(new Vector2(900, 300));
+		for (int i = 0; i < 100 && Time.time < sc.PERFECTTIME - 0.02f; i++) Scenes.Frame();
+		Finger.Swipe(new Vector2(900, 300), new Vector2(880, 500));
+		Scenes.Frames(20);
+	}
+
+	[Fact]
+	public void TheFirstOnlineSceneWaitsForBothPlayersThenPlaysAndSendsTheServe()
+	{
+		InterfaceDatas client = Scenes.OnlinePeer(true);
+		SceneControllerOnline sc = Scenes.OnlineFirst();
+		Scenes.Frames(20);
+		Assert.False(sc.didprepare);
+		Scenes.OnlinePeer(true);
+		GameObject.Find("Datas").GetComponent<Datas>().Networkmatchreadyserver = true;
+		client.CallCmdmatchreadyclient();
+		Scenes.Frames(2);
+		Assert.True(sc.didprepare);
+		Assert.True(Manager().isOnline);
+		Assert.Equal(5, Manager().reachToWin);
+		NetworkBehaviour.sent.Clear();
+		Scenes.Frames(60);
+		Finger.Tap(new Vector2(900, 300));
+		Scenes.Frames(10);
+		Finger.Swipe(new Vector2(900, 300), new Vector2(880, 500));
+		Scenes.Frames(20);
+		Assert.Equal(new[] { "Rpcplayer1toss", "Rpcplayer1serve", "Rpcplayer1serve5", "Rpcplayer1serve7" }, NetworkBehaviour.sent);
+		Assert.False(sc.Player1HittingTurn);
+	}
+
+	[Fact]
+	public void TheFinalSceneOnTheHostSendsItsServeAndThePointItLost()
+	{
+		InterfaceDatas client = Scenes.OnlinePeer(true);
+		SceneControllerOnlineFinal sc = Scenes.OnlineFinal();
+		Scenes.Frame();
+		sc.matchready();
+		Assert.True(GameObject.Find("Datas").GetComponent<Datas>().matchreadyserver);
+		sc.ready();
+		Serve(sc);
+		Assert.Equal(new[] { "Rpcplayer1toss", "Rpcplayer1serve", "Rpcplayer1serve5", "Rpcplayer1serve7" }, NetworkBehaviour.sent);
+		NetworkBehaviour.sent.Clear();
+		Scenes.Frames(10);
+		client.CallCmdplayer2return();
+		client.CallCmdplayer2return2(1.2f, new Vector3(1f, 0.07f, -10f), false, false, new Vector3(1f, 0f, -11f), new Vector3(0f, 0f, 12f), 0.17f);
+		Assert.True(sc.Player1HittingTurn);
+		Scenes.Frames(200);
+		Assert.Equal(new[] { "Cmdplayer2return", "Cmdplayer2return2", "Rpcwin1", "Rpcwin3", "Rpcwin4" }, NetworkBehaviour.sent);
+		Assert.Equal(15, Manager().Player2CurrentPoint);
+	}
+
+	[Fact]
+	public void ThePointsEndReceivedFromTheClientScoresOnTheHost()
+	{
+		InterfaceDatas client = Scenes.OnlinePeer(true);
+		SceneControllerOnlineFinal sc = Scenes.OnlineFinal();
+		Scenes.Frame();
+		sc.matchready();
+		sc.ready();
+		Serve(sc);
+		client.CallCmdwin2();
+		Assert.Equal("Fun", sc.PLAYER1.GetComponent<Animator>().state);
+		client.CallCmdwin3();
+		Assert.False(sc.ANIMATEDWON);
+		client.CallCmdwin4();
+		Scenes.Frame();
+		Assert.Equal(15, Manager().Player1CurrentPoint);
+	}
+
+	[Fact]
+	public void ReadyForThePrematchNeedsTheServerFlagAndTheClientsCommand()
+	{
+		InterfaceDatas client = Scenes.OnlinePeer(true);
+		Datas datas = GameObject.Find("Datas").GetComponent<Datas>();
+		datas.Networkmatchreadyserver = true;
+		Scenes.Frame();
+		Assert.False(datas.readyforprematch);
+		client.CallCmdmatchreadyclient();
+		Assert.True(datas.matchreadyclient);
+		Scenes.Frame();
+		Assert.True(datas.readyforprematch);
+
+		Engine.Clear();
+		Scenes.OnlinePeer(false);
+		SceneControllerOnlineFinal sc = Scenes.OnlineFinal();
+		Scenes.Frame();
+		sc.matchready();
+		datas = GameObject.Find("Datas").GetComponent<Datas>();
+		Assert.Equal(new[] { "Cmdmatchreadyclient" }, NetworkBehaviour.sent);
+		Assert.False(datas.matchreadyclient || datas.matchreadyserver);
+	}
+
+	[Fact]
+	public void TheHostLeavesItsOwnRpcAlone()
+	{
+		Scenes.OnlinePeer(true);
+		SceneControllerOnlineFinal sc = Scenes.OnlineFinal();
+		Scenes.Frames(5);
+		InterfaceDatas own = GameObject.FindGameObjectsWithTag("FakePlayer")[0].GetComponent<InterfaceDatas>();
+		own.CallRpcplayer1toss();
+		own.CallRpcplayer1serve6();
+		Assert.Equal(new[] { "Rpcplayer1toss", "Rpcplayer1serve6" }, NetworkBehaviour.sent);
+		Assert.False(sc.click_toss);
+		Assert.False(sc.FAILED);
+	}
+
+	[Fact]
+	public void AReceivedServeAndReturnPutTheBallInFlightAsTheSenderDid()
+	{
+		Scenes.OnlinePeer(true);
+		SceneControllerOnlineFinal host = Scenes.OnlineFinal();
+		Scenes.Frame();
+		host.matchready();
+		host.ready();
+		GameManager gm = Manager();
+		for (int i = 0; i < 1000 && !(host.atbeginingstage && !host.click_toss && Time.time - host.t1 > 0.5f && !gm.displayscore); i++) Scenes.Frame();
+		Finger.Tap(new Vector2(900, 300));
+		int frames = 0;
+		for (int i = 0; i < 100 && Time.time < host.PERFECTTIME - 0.02f; i++) { Scenes.Frame(); frames++; }
+		Input.touches.Add(new Touch { phase = TouchPhase.Began, position = new Vector2(900, 300) });
+		Scenes.Frame();
+		Input.touches[0] = new Touch { phase = TouchPhase.Ended, position = new Vector2(880, 500) };
+		Scenes.Frame();
+		Input.touches.Clear();
+		int swing = 2;
+		for (int i = 0; i < 100 && host.FIRST_STAGE; i++) { Scenes.Frame(); swing++; }
+		Vector3 velocity = host.rb.velocity;
+		float due = host.PERFECTTIME - Time.time;
+
+		Engine.Clear();
+		InterfaceDatas sender = Scenes.OnlinePeer(false);
+		SceneControllerOnlineFinal client = Scenes.OnlineFinal();
+		Scenes.Frame();
+		client.matchready();
+		client.ready();
+		for (int i = 0; i < 1000 && !(client.atbeginingstage && Time.time - client.t1 > 0.5f && !Manager().displayscore); i++) Scenes.Frame();
+		sender.Rpcplayer1toss();
+		Scenes.Frames(frames + 2);
+		sender.Rpcplayer1serve();
+		Scenes.Frames(swing - 1);
+		sender.Rpcplayer1serve5();
+		float delivered = Time.time;
+		sender.Rpcplayer1serve7(host.TIME_TRAVEL, host.Target, host.OUT, host.gonnaToCollideWithNet, host.PLAYER1DESTINATION, host.PLAYER2DESTINATION, 0.17f);
+		Scenes.Frame();
+		Assert.Equal(velocity, client.rb.velocity);
+		Assert.Equal(due, client.PERFECTTIME - delivered, 3);
+		Assert.Equal(host.PLAYER2DESTINATION, client.PLAYER2DESTINATION);
+		Assert.False(client.Player1HittingTurn);
+		Assert.True(client.isServe);
+
+		sender.Rpcplayer1return();
+		Assert.True(client.DIDANIMATED);
+		sender.Rpcplayer1return2(1f, new Vector3(-2f, 0.07f, 9f), true, false, new Vector3(0f, 0f, -12f), new Vector3(-2f, 0f, 10f), 0.2f);
+		Assert.True(client.OUT);
+		Assert.True(client.DONE);
+		Assert.False(client.isServe);
+		Assert.Equal(Time.time + 1f + 0.2f - 0.1667f, client.PERFECTTIME, 3);
+		Assert.Equal(new Vector3(-2f, 0f, 10f), client.PLAYER2DESTINATION);
+	}
+
+	[Fact]
+	public void TheMatchmakingScreenSearchesOnlyOnlineAndDropsTheSearchTwoSecondsAfterTheConnectionGoes()
+	{
+		Scenes.Managers();
+		EOMO_Manager screen = Scenes.Matchmaking();
+		NetworkManager manager = screen.GetComponent<NetworkManager>();
+		AudioSource sfx = AudioManager.instance.SFX;
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Scenes.Frame();
+		screen.starttosearch();
+		Assert.False(screen.searching);
+		Assert.Equal("negativetap", sfx.played[sfx.played.Count - 1].name);
+
+		Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+		Scenes.Frame();
+		screen.starttosearch();
+		Assert.True(screen.searching);
+		Assert.False(screen.findingbutton.gameObject.activeSelf);
+
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Scenes.Frames(95);
+		Assert.False(screen.textwarninternet.gameObject.activeSelf);
+		Assert.True(screen.searching);
+		Scenes.Frames(10);
+		Assert.True(screen.textwarninternet.gameObject.activeSelf);
+		Assert.False(screen.searching);
+		Assert.True(screen.findingbutton.gameObject.activeSelf);
+		Assert.Null(manager.matchMaker);
+		Assert.Equal(1, manager.hostStops);
+		Assert.Equal(1, manager.clientStops);
+
+		screen.cancelsearch();
+		Assert.Equal(2, manager.hostStops);
+		Application.Quit();
+		Assert.Equal(3, manager.clientStops);
+		Assert.Equal(2, manager.hostStops);
+		screen.hosted = true;
+		Application.Quit();
+		Assert.Equal(3, manager.hostStops);
+	}
+}
