@@ -159,7 +159,7 @@ public static class Program
 		Scenes.Frame();
 		Console.WriteLine("[final, host] match ready: server " + datas.matchreadyserver + ", client " + datas.matchreadyclient + ", both " + datas.readyforprematch + "; on the network: " + Sent());
 		final.ready();
-		Serve(final, gm);
+		Scenes.HostServes(final);
 		Console.WriteLine("[final, host] serve: " + final.SpeedText.text + "; on the network: " + Sent());
 		client.CallCmdwin2();
 		client.CallCmdwin3();
@@ -167,7 +167,7 @@ public static class Program
 		client.CallCmdwin4();
 		Scenes.Frames(5);
 		Console.WriteLine("[final, host] the client's player missed (win2, win3, win4 received): " + final.fault_text.text);
-		Serve(final, gm);
+		Scenes.HostServes(final);
 		Sent();
 		client.CallCmdplayer2return();
 		client.CallCmdplayer2return2(1.2f, new Vector3(1f, 0.07f, -10f), false, false, new Vector3(1f, 0f, -11f), new Vector3(0f, 0f, 12f), 0.17f);
@@ -215,22 +215,6 @@ public static class Program
 		Finger.Swipe(new Vector2(900, 300), new Vector2(880, 500));
 		Scenes.Frames(20);
 		Console.WriteLine("[first, host] serve: " + first.SpeedText.text + "; on the network: " + Sent());
-	}
-
-	// The host's player serves once the ball waits in the hand: a tap to toss, a swipe to strike.
-	static void Serve(SceneControllerOnlineFinal sc, GameManager gm)
-	{
-		for (int i = 0; i < 1000 && !(sc.atbeginingstage && !sc.click_toss && Time.time - sc.t1 > 0.5f && !gm.displayscore && !gm.displayscore2); i++)
-		{
-			Scenes.Frame();
-		}
-		Finger.Tap(new Vector2(900, 300));
-		while (Time.time < sc.PERFECTTIME - 0.02f)
-		{
-			Scenes.Frame();
-		}
-		Finger.Swipe(new Vector2(900, 300), new Vector2(880, 500));
-		Scenes.Frames(20);
 	}
 
 	static string Last(AudioSource source) { return source.played[source.played.Count - 1].name; }

@@ -243,6 +243,23 @@ public static class Scenes
 		return sc;
 	}
 
+	// The host's player serves once the ball waits in the hand: a tap to toss, a swipe at the ball's top.
+	public static void HostServes(SceneControllerOnlineFinal sc)
+	{
+		GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
+		for (int i = 0; i < 1000 && !(sc.atbeginingstage && !sc.click_toss && Time.time - sc.t1 > 0.5f && !gm.displayscore && !gm.displayscore2); i++)
+		{
+			Frame();
+		}
+		Finger.Tap(new Vector2(900, 300));
+		for (int i = 0; i < 100 && Time.time < sc.PERFECTTIME - 0.02f; i++)
+		{
+			Frame();
+		}
+		Finger.Swipe(new Vector2(900, 300), new Vector2(880, 500));
+		Frames(20);
+	}
+
 	// The matchmaking screen's network object, kept across loads as UNet's NetworkManager is.
 	public static NetworkManager Matchmaker()
 	{

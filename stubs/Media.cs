@@ -26,7 +26,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool isPlaying { get; private set; }
 		// The one-shots played, latest last: what the player would have heard.
 		public List<AudioClip> played = new List<AudioClip>();
@@ -78,17 +77,16 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
 		public static Camera main
 		{
 			get { GameObject go = GameObject.FindGameObjectWithTag("MainCamera"); return go == null ? null : go.GetComponent<Camera>(); }
 		}
 
-		// Plain perspective projection onto a 1920 x 1080 screen.
+		// Plain perspective projection onto a 1920 x 1080 screen, 60 degrees high.
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float scale = 540f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f) / (Mathf.Abs(p.z) < 1e-5f ? 1e-5f : p.z);
+			float scale = 540f / Mathf.Tan(30f * Mathf.Deg2Rad) / (Mathf.Abs(p.z) < 1e-5f ? 1e-5f : p.z);
 			return new Vector3(960f + p.x * scale, 540f + p.y * scale, p.z);
 		}
 	}

@@ -58,7 +58,6 @@ namespace UnityEngine
 		public int layer;
 		public bool activeSelf { get; private set; } = true;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	public class Rigidbody : Component
 	{
@@ -15,10 +15,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (mode == ForceMode.Impulse) velocity = velocity + force / mass;
-			else if (mode == ForceMode.VelocityChange) velocity = velocity + force;
-			else if (mode == ForceMode.Acceleration) velocity = velocity + force * Time.fixedDeltaTime;
-			else velocity = velocity + force * Time.fixedDeltaTime / mass;
+			velocity = velocity + (mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime) / mass;
 		}
 
 		internal void Step(float dt)

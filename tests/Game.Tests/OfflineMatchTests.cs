@@ -35,6 +35,73 @@ public class OfflineMatchTests : World
 	}
 
 	[Fact]
+	public void ReadyClearsTheDemoCrowdAndTheBoardShowsTheServesSpeed()
+	{
+		sc = Scenes.QuickMatch(1, false);
+		Assert.True(AudioManager.instance.CROWD.isPlaying);
+		Assert.Equal(3, sc.AudienceController.transform.childCount);
+		sc.ready();
+		Scenes.Frame();
+		Assert.False(AudioManager.instance.CROWD.isPlaying);
+		Assert.Equal("audience", sc.AudienceController.transform.GetChild(0).name);
+		Assert.Equal(1, sc.AudienceController.transform.childCount);
+		Scenes.Frames(150);
+		Assert.Equal(0f, sc.SpeedBoard.transform.localScale.y);
+		Human human = new Human(sc);
+		while (sc.SpeedText.text == "") human.Step();
+		Assert.EndsWith(" mph", sc.SpeedText.text);
+		Scenes.Frames(5);
+		Assert.InRange(sc.SpeedBoard.transform.localScale.y, 0f, 0.5f);
+		Scenes.Frames(20);
+		Assert.Equal(1f, sc.SpeedBoard.transform.localScale.y);
+	}
+
+	[Fact]
+	public void TheTutorialShowsEachGestureOnceAndEnds()
+	{
+		sc = Scenes.QuickMatch(1, true);
+		gm = GameObject.Find("GameManager").GetComponent<GameManager>();
+		sc.ready();
+		imagemoving hand = sc.howtoplayimage.GetComponent<imagemoving>();
+		System.Collections.Generic.List<int> shown = new System.Collections.Generic.List<int>();
+		Human human = new Human(sc);
+		for (int i = 0; i < 3000 && !sc.panelhowtoplay.activeSelf; i++)
+		{
+			if (sc.howtoplayimage.gameObject.activeSelf && (shown.Count == 0 || shown[shown.Count - 1] != hand.type)) shown.Add(hand.type);
+			if (hand.type == 4 && sc.howtoplayimage.gameObject.activeSelf)
+			{
+				Vector3 moved = sc.howtoplayimage.transform.position - hand.origin;
+				Assert.Equal(-moved.x, moved.y, 3);
+			}
+			human.Step();
+		}
+		Assert.Equal(new[] { 0, 4, 5, 6 }, shown);
+		Assert.True(sc.panelhowtoplay.activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("howtoplay"));
+		Assert.Equal(-1f, hand.y);
+	}
+
+	[Fact]
+	public void TheChatOffersFourMessagesAndAPressedOneShowsOverThePlayer()
+	{
+		Start(true);
+		Scenes.Frames(150);
+		sc.showmessagebutton();
+		Assert.True(sc.messagepanel.activeSelf);
+		string[] offered = new string[4];
+		for (int i = 0; i < 4; i++) offered[i] = sc.messagepanel.transform.GetChild(i).GetChild(0).GetComponent<Text>().text;
+		Assert.All(offered, text => Assert.NotEqual("", text));
+		sc.messagepress(2);
+		Transform bubble = sc.canvas1.transform.GetChild(sc.canvas1.transform.childCount - 1);
+		Assert.Equal("Message(Clone)", bubble.name);
+		Assert.Equal(offered[2], bubble.GetChild(0).GetComponent<Text>().text);
+		Vector3 over = Camera.main.WorldToScreenPoint(sc.PLAYER1.transform.position);
+		Assert.Equal(over.y + 100, bubble.position.y, 2);
+		Scenes.Frames(180);
+		Assert.True(bubble == null);
+	}
+
+	[Fact]
 	public void ASwipeWhenTheBallHasFallenIsAFaultAndTwoAreADoubleFaultAndThePoint()
 	{
 		Start(true);

@@ -6,17 +6,6 @@ public class OnlineTests : World
 {
 	GameManager Manager() { return GameObject.Find("GameManager").GetComponent<GameManager>(); }
 
-	// The host's player serves once the ball waits in the hand: a tap to toss, a swipe at the ball's top.
-	static void Serve(SceneControllerOnlineFinal sc)
-	{
-		GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
-		for (int i = 0; i < 1000 && !(sc.atbeginingstage && !sc.click_toss && Time.time - sc.t1 > 0.5f && !gm.displayscore && !gm.displayscore2); i++) Scenes.Frame();
-		Finger.Tap(new Vector2(900, 300));
-		for (int i = 0; i < 100 && Time.time < sc.PERFECTTIME - 0.02f; i++) Scenes.Frame();
-		Finger.Swipe(new Vector2(900, 300), new Vector2(880, 500));
-		Scenes.Frames(20);
-	}
-
 	[Fact]
 	public void TheFirstOnlineSceneWaitsForBothPlayersThenPlaysAndSendsTheServe()
 	{
@@ -50,7 +39,7 @@ public class OnlineTests : World
 		sc.matchready();
 		Assert.True(GameObject.Find("Datas").GetComponent<Datas>().matchreadyserver);
 		sc.ready();
-		Serve(sc);
+		Scenes.HostServes(sc);
 		Assert.Equal(new[] { "Rpcplayer1toss", "Rpcplayer1serve", "Rpcplayer1serve5", "Rpcplayer1serve7" }, NetworkBehaviour.sent);
 		NetworkBehaviour.sent.Clear();
 		Scenes.Frames(10);
@@ -70,7 +59,7 @@ public class OnlineTests : World
 		Scenes.Frame();
 		sc.matchready();
 		sc.ready();
-		Serve(sc);
+		Scenes.HostServes(sc);
 		client.CallCmdwin2();
 		Assert.Equal("Fun", sc.PLAYER1.GetComponent<Animator>().state);
 		client.CallCmdwin3();
