@@ -13,7 +13,7 @@ public static class Scenes
 
 	public static void Frame()
 	{
-		UnityEngine.Engine.Frame();
+		Engine.Frame();
 		afterFrame?.Invoke();
 	}
 
