@@ -13,7 +13,6 @@ public class OnlineTests : World
 		SceneControllerOnline sc = Scenes.OnlineFirst();
 		Scenes.Frames(20);
 		Assert.False(sc.didprepare);
-		Scenes.OnlinePeer(true);
 		GameObject.Find("Datas").GetComponent<Datas>().Networkmatchreadyserver = true;
 		client.CallCmdmatchreadyclient();
 		Scenes.Frames(2);
@@ -30,16 +29,23 @@ public class OnlineTests : World
 		Assert.False(sc.Player1HittingTurn);
 	}
 
-	[Fact]
-	public void TheFinalSceneOnTheHostSendsItsServeAndThePointItLost()
+	// The final scene on the host, made ready, its player's serve struck; returns the client's FakePlayer.
+	static InterfaceDatas HostServed(out SceneControllerOnlineFinal sc)
 	{
 		InterfaceDatas client = Scenes.OnlinePeer(true);
-		SceneControllerOnlineFinal sc = Scenes.OnlineFinal();
+		sc = Scenes.OnlineFinal();
 		Scenes.Frame();
 		sc.matchready();
 		Assert.True(GameObject.Find("Datas").GetComponent<Datas>().matchreadyserver);
 		sc.ready();
 		Scenes.HostServes(sc);
+		return client;
+	}
+
+	[Fact]
+	public void TheFinalSceneOnTheHostSendsItsServeAndThePointItLost()
+	{
+		InterfaceDatas client = HostServed(out SceneControllerOnlineFinal sc);
 		Assert.Equal(new[] { "Rpcplayer1toss", "Rpcplayer1serve", "Rpcplayer1serve5", "Rpcplayer1serve7" }, NetworkBehaviour.sent);
 		NetworkBehaviour.sent.Clear();
 		Scenes.Frames(10);
@@ -54,12 +60,7 @@ public class OnlineTests : World
 	[Fact]
 	public void ThePointsEndReceivedFromTheClientScoresOnTheHost()
 	{
-		InterfaceDatas client = Scenes.OnlinePeer(true);
-		SceneControllerOnlineFinal sc = Scenes.OnlineFinal();
-		Scenes.Frame();
-		sc.matchready();
-		sc.ready();
-		Scenes.HostServes(sc);
+		InterfaceDatas client = HostServed(out SceneControllerOnlineFinal sc);
 		client.CallCmdwin2();
 		Assert.Equal("Fun", sc.PLAYER1.GetComponent<Animator>().state);
 		client.CallCmdwin3();
