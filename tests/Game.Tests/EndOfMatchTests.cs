@@ -101,5 +101,10 @@ public class EndOfMatchTests : World
 		Assert.True(statistic.activeSelf);
 		Assert.False(Scenes.Child(statistic, "winorlose").activeSelf);
 		Assert.Equal(3, PlayerPrefs.GetInt("numberofmatches"));
+
+		Time.timeScale = 1f;
+		LastPoint(1);
+		Assert.True(Scenes.Child(statistic, "winorlose").activeSelf);
+		Assert.Equal("You Won!", Line("winorlose"));
 	}
 }

@@ -76,4 +76,24 @@ public class ScoringTests : World
 		Win(2);
 		Assert.Equal("Game Set Match", info.text);
 	}
+
+	// A break point is one the receiver can win the game on: game points on one's own serve are not counted.
+	[Fact]
+	public void BreakPointsCountOnlyForTheReceiver()
+	{
+		Win(1);
+		Win(1);
+		Win(1);
+		Assert.Equal(0, gm.p1breakpointcount);
+		Win(1);
+		Win(2);
+		Win(2);
+		Win(2);
+		Win(1);
+		Assert.Equal(0, gm.p2breakpointcount);
+		Win(1);
+		Win(1);
+		Win(1);
+		Assert.Equal(1, gm.p1breakpointcount);
+	}
 }

@@ -417,12 +417,18 @@ public class GameManager : MonoBehaviour
 
 			if ((Player1CurrentPoint == 40 && Player2CurrentPoint != 50 && Player2CurrentPoint != 40) || Player1CurrentPoint == 50)
 			{
-				p1breakpointcount++;
+				if (!Player1Turn)
+				{
+					p1breakpointcount++;
+				}
 			}
 
 			if ((Player2CurrentPoint == 40 && Player1CurrentPoint != 50 && Player1CurrentPoint != 40) || Player2CurrentPoint == 50)
 			{
-				p2breakpointcount++;
+				if (Player1Turn)
+				{
+					p2breakpointcount++;
+				}
 			}
 		}
 		else
@@ -609,7 +615,7 @@ public class GameManager : MonoBehaviour
 							temp = PlayerPrefs.GetInt("numberofbreakingpointwon");
 							temp += p1breakpointsuccesscount;
 							PlayerPrefs.SetInt("numberofbreakingpointwon", temp);
-
+							child2.gameObject.SetActive(true);
 
 
 							if (Player1NumberCurrentWonGames == reachToWin)
