@@ -4,7 +4,7 @@ using Xunit;
 
 public class OnlineTests : World
 {
-	GameManager Manager() { return GameObject.Find("GameManager").GetComponent<GameManager>(); }
+	static GameManager Manager() { return GameObject.Find("GameManager").GetComponent<GameManager>(); }
 
 	[Fact]
 	public void TheFirstOnlineSceneWaitsForBothPlayersThenPlaysAndSendsTheServe()
@@ -155,10 +155,108 @@ public class OnlineTests : World
 		Assert.True(client.DIDANIMATED);
 		sender.Rpcplayer1return2(1f, new Vector3(-2f, 0.07f, 9f), true, false, new Vector3(0f, 0f, -12f), new Vector3(-2f, 0f, 10f), 0.2f);
 		Assert.True(client.OUT);
-		Assert.True(client.DONE);
 		Assert.False(client.isServe);
 		Assert.Equal(Time.time + 1f + 0.2f - 0.1667f, client.PERFECTTIME, 3);
 		Assert.Equal(new Vector3(-2f, 0f, 10f), client.PLAYER2DESTINATION);
+	}
+
+	// The final scene on the client, made ready, waiting for the host's serve; returns the host's FakePlayer.
+	static InterfaceDatas ClientWaits(out SceneControllerOnlineFinal sc)
+	{
+		InterfaceDatas host = Scenes.OnlinePeer(false);
+		sc = Scenes.OnlineFinal();
+		Scenes.Frame();
+		sc.matchready();
+		sc.ready();
+		WaitForServe(sc);
+		return host;
+	}
+
+	static void WaitForServe(dynamic sc)
+	{
+		for (int i = 0; i < 1000 && !(sc.atbeginingstage && Time.time - sc.t1 > 0.5f && !Manager().displayscore); i++) Scenes.Frame();
+	}
+
+	// The host's serve as its controller sends it: the toss, the swing at the ball's top, the ball struck; its
+	// time is tp in the final scene and PERFECTTIME in the first.
+	static void HostServe(InterfaceDatas host, Vector3 target, bool outBall, bool net, Vector3 destination2, float time = 0.17f)
+	{
+		host.Rpcplayer1toss();
+		Scenes.Frames(30);
+		host.Rpcplayer1serve();
+		Scenes.Frames(13);
+		host.Rpcplayer1serve5();
+		host.Rpcplayer1serve7(1f, target, outBall, net, new Vector3(0f, 0f, -12f), destination2, time);
+	}
+
+	// The client's return as its controller sends it: the swing, then the ball struck 0.1667 s later.
+	static void ClientReturns(InterfaceDatas client, Vector3 target, bool outBall, Vector3 destination1)
+	{
+		client.CallCmdplayer2return();
+		Scenes.Frames(8);
+		client.CallCmdplayer2return2(1f, target, outBall, false, destination1, new Vector3(0f, 0f, 12f), 0.17f);
+	}
+
+	[Fact]
+	public void AReturnThatArrivesIsReturnedByTheHostsPlayer()
+	{
+		InterfaceDatas client = HostServed(out SceneControllerOnlineFinal sc);
+		Scenes.Frames(10);
+		ClientReturns(client, new Vector3(1f, 0.07f, -9f), false, sc.PLAYER1.transform.position + new Vector3(0.5f, 0f, 0f));
+		NetworkBehaviour.sent.Clear();
+		for (int i = 0; i < 200 && Time.time < sc.PERFECTTIME - 0.05f; i++) Scenes.Frame();
+		Finger.Swipe(new Vector2(900, 300), new Vector2(880, 500), 3);
+		Scenes.Frames(15);
+		Assert.Equal(new[] { "Rpcplayer1return", "Rpcplayer1return2" }, NetworkBehaviour.sent);
+	}
+
+	[Fact]
+	public void AServeThatArrivesIntoTheNetOrOutIsAFaultAndAnOutReturnIsItsHittersLoss()
+	{
+		InterfaceDatas host = ClientWaits(out SceneControllerOnlineFinal sc);
+		GameManager gm = Manager();
+		HostServe(host, new Vector3(-1.5f, 0.07f, 5f), false, true, sc.PLAYER2.transform.position);
+		Scenes.Frames(150);
+		Assert.Equal("Fault", sc.fault_text.text);
+		Assert.True(sc.faultRemember);
+		Assert.Equal(0, gm.Player1CurrentPoint + gm.Player2CurrentPoint);
+		WaitForServe(sc);
+		HostServe(host, new Vector3(-1.5f, 0.07f, 8f), true, false, sc.PLAYER2.transform.position);
+		Scenes.Frames(80);
+		Assert.Equal("Double Fault", sc.fault_text.text);
+		Scenes.Frames(120);
+		Assert.Equal(15, gm.Player2CurrentPoint);
+
+		Engine.Clear();
+		InterfaceDatas client = HostServed(out sc);
+		Scenes.Frames(10);
+		ClientReturns(client, new Vector3(1f, 0.07f, -14f), true, sc.PLAYER1.transform.position);
+		Scenes.Frames(200);
+		Assert.Equal(15, Manager().Player1CurrentPoint);
+	}
+
+	[Fact]
+	public void TheClientsOwnOutReturnGivesThePointToTheHost()
+	{
+		InterfaceDatas host = ClientWaits(out SceneControllerOnlineFinal sc);
+		HostServe(host, new Vector3(1f, 0.07f, 6f), false, false, sc.PLAYER2.transform.position + new Vector3(0.3f, 0f, 0f));
+		for (int i = 0; i < 200 && Time.time < sc.PERFECTTIME - 0.25f; i++) Scenes.Frame();
+		Finger.Swipe(new Vector2(900, 500), new Vector2(880, 300), 3);
+		Scenes.Frames(200);
+		Assert.Contains("Cmdplayer2return2", NetworkBehaviour.sent);
+		Assert.Equal(15, Manager().Player1CurrentPoint);
+	}
+
+	[Fact]
+	public void TheFirstSceneTakesTheSentTimeAsTheTimeToHitTheServe()
+	{
+		InterfaceDatas host = Scenes.OnlinePeer(false);
+		SceneControllerOnline sc = Scenes.OnlineFirst();
+		GameObject.Find("Datas").GetComponent<Datas>().readyforprematch = true;
+		WaitForServe(sc);
+		float perfect = Time.time + 43 * 0.02f + 1.1f;
+		HostServe(host, new Vector3(1f, 0.07f, 6f), false, false, new Vector3(2f, 0f, 11f), perfect);
+		Assert.Equal(perfect, sc.PERFECTTIME, 3);
 	}
 
 	[Fact]

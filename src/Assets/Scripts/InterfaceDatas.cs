@@ -157,18 +157,28 @@ public class InterfaceDatas : NetworkBehaviour
 		sc.DIDANIMATED = true;
 		sc.TIMEDIDANIMATED = Time.time;
 		AudioManager.instance.MUSIC2.PlayOneShot(AudioManager.instance.turn);
-		hitter.GetComponent<Animator>().Play(hitter.transform.position.x > destination.x ? "Hit1" : "Hit2");
+		hitter.GetComponent<Animator>().Play(hitter.transform.position.x > destination.x == (player == 1) ? "Hit1" : "Hit2");
 	}
 
-	// The ball's flight after a serve or a return: from the values sent, as the hitter's controller set it.
+	// The ball's flight after a serve or a return: from the values sent, as the hitter's controller set it. The
+	// first scene sends its PERFECTTIME where the final scene sends tp, the time from the bounce to the hit.
 	void Flight(int player, bool serve, float travel, Vector3 target, bool outBall, bool net, Vector3 destination1, Vector3 destination2, float tp)
 	{
 		dynamic sc = Controller();
+		if (sc is SceneControllerOnline)
+		{
+			tp += 0.1667f - travel - Time.time;
+		}
 		Rigidbody rb = sc.rb;
 		GameObject ball = sc.BALL;
 		sc.TIME_TRAVEL = travel;
 		sc.Target = target;
 		sc.OUT = outBall;
+		sc.FAILED = serve && (outBall || net);
+		if (outBall)
+		{
+			sc.persionisgonnatowin = 3 - player;
+		}
 		sc.gonnaToCollideWithNet = net;
 		sc.PLAYER1DESTINATION = destination1;
 		sc.PLAYER2DESTINATION = destination2;
@@ -179,6 +189,10 @@ public class InterfaceDatas : NetworkBehaviour
 		rb.velocity = sc.BallisticVelocity_time(target, travel);
 		if (serve)
 		{
+			Image board = sc.SpeedBoard;
+			board.GetComponent<SpeedBoard>().time = Time.time + 0.25f;
+			Text speed = sc.SpeedText;
+			speed.text = System.Math.Round(rb.velocity.magnitude * 2.25f, 2) + " mph";
 			rb.velocity = OverNet(ball.transform.position, rb.velocity, net);
 		}
 		sc.DESTINATION = new Vector3(target.x + rb.velocity.x * tp * 0.75f, 0f, target.z + rb.velocity.z * tp * 0.75f);
@@ -188,7 +202,7 @@ public class InterfaceDatas : NetworkBehaviour
 		sc.isReachedDestination = false;
 		sc.HAVECLICKEDINNEWPHASE = false;
 		sc.DIDANIMATED = false;
-		sc.DONE = !serve;
+		sc.DONE = false;
 		sc.Player1HittingTurn = player == 2;
 		GameObject p1 = sc.PLAYER1;
 		GameObject p2 = sc.PLAYER2;

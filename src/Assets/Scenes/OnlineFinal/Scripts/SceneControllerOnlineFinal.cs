@@ -2647,7 +2647,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                 if (Target.x < -3.8f || Target.x > 3.95f || Target.z < -12.5f || Target.z > 0)
                 {
                     OUT = true;
-                    persionisgonnatowin = 2;
+                    persionisgonnatowin = 1;
                 }
                 distancetmp *= 2;
             }
