@@ -131,12 +131,7 @@ public class OnlineTests : World
 		float due = host.PERFECTTIME - Time.time;
 
 		Engine.Clear();
-		InterfaceDatas sender = Scenes.OnlinePeer(false);
-		SceneControllerOnlineFinal client = Scenes.OnlineFinal();
-		Scenes.Frame();
-		client.matchready();
-		client.ready();
-		for (int i = 0; i < 1000 && !(client.atbeginingstage && Time.time - client.t1 > 0.5f && !Manager().displayscore); i++) Scenes.Frame();
+		InterfaceDatas sender = ClientWaits(out SceneControllerOnlineFinal client);
 		sender.Rpcplayer1toss();
 		Scenes.Frames(frames + 2);
 		sender.Rpcplayer1serve();
