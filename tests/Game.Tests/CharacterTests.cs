@@ -69,7 +69,7 @@ public class CharacterTests : World
 	}
 
 	[Fact]
-	public void StatsAreSummedFromTheItemsWithoutEyeAndBodyForPlayerOne()
+	public void StatsAreSummedFromTheItemsWithoutEyeAndBodyForEitherPlayer()
 	{
 		Choose(("ColorHair", 10), ("ColorHat", 4), ("ColorEye", 12), ("ColorBody", 1), ("ColorRacket", 11), ("ColorShirt", 3), ("ColorQuan", 6));
 		cc.Up(1);
@@ -77,9 +77,9 @@ public class CharacterTests : World
 		Assert.Equal(25, gm.Player1_Goal);
 		Assert.Equal(15, gm.Player1_Strong);
 		cc.Up(2);
-		Assert.Equal(40, gm.Player2_Speed);
+		Assert.Equal(35, gm.Player2_Speed);
 		Assert.Equal(25, gm.Player2_Goal);
-		Assert.Equal(40, gm.Player2_Strong);
+		Assert.Equal(15, gm.Player2_Strong);
 		Assert.Equal(35, gm.Player1_Speed);
 	}
 }

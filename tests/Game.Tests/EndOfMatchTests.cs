@@ -100,6 +100,7 @@ public class EndOfMatchTests : World
 		Scenes.Frames(240);
 		Assert.True(statistic.activeSelf);
 		Assert.False(Scenes.Child(statistic, "winorlose").activeSelf);
+		Assert.Equal("0", Line("p2firstserve"));
 		Assert.Equal(3, PlayerPrefs.GetInt("numberofmatches"));
 
 		Time.timeScale = 1f;

@@ -32,7 +32,9 @@ public class ScoringTests : World
 		Win(1);
 		Assert.Equal("15 - 0", info.text);
 		Assert.Equal("score15_0", Called());
+		Scenes.Frames(60);
 		Win(2);
+		Assert.Equal(1f, info.alpha);
 		Win(1);
 		Win(1);
 		Assert.Equal("40 - 15", info.text);

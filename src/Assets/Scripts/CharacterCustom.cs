@@ -560,7 +560,7 @@ public class CharacterCustom : MonoBehaviour {
 			}
 		} else {
 			for (int i = 2; i <= 28; i++) {
-				if (i % 2 == 0) {
+				if (i % 2 == 0 && i != 10 && i != 6) {
 					switch (PlayerPrefs.GetInt (nameItems[i])) {
 						case 1:
 							gm.Player2_Speed+=5;

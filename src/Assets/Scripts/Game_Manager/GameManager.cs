@@ -292,6 +292,15 @@ public class GameManager : MonoBehaviour
 		}
 
 		yield return new WaitForSeconds(0.1f);
+		foreach (Transform child in can.transform)
+		{
+			if (child.name == "INFO")
+			{
+				child.gameObject.SetActive(false);
+				child.gameObject.GetComponent<Image>().CrossFadeAlpha(1f, 0f, true);
+				child.GetChild(0).GetComponent<Text>().CrossFadeAlpha(1f, 0f, true);
+			}
+		}
 		displayscore2 = false;
 
 	}
@@ -515,11 +524,11 @@ public class GameManager : MonoBehaviour
 				{
 					if (child2.name == "p1firstserve")
 					{
-						child2.GetComponent<Text>().text = System.Math.Round((double)((p1firstservecount + p1firstservesuccesscount) * 100) / (double)p1firstservecount, 2).ToString();
+						child2.GetComponent<Text>().text = System.Math.Round((double)((p1firstservecount + p1firstservesuccesscount) * 100) / (double)Mathf.Max(1, p1firstservecount), 2).ToString();
 					}
 					if (child2.name == "p2firstserve")
 					{
-						child2.GetComponent<Text>().text = System.Math.Round((double)((p2firstservecount + p2firstservesuccesscount) * 100) / (double)p2firstservecount, 2).ToString();
+						child2.GetComponent<Text>().text = System.Math.Round((double)((p2firstservecount + p2firstservesuccesscount) * 100) / (double)Mathf.Max(1, p2firstservecount), 2).ToString();
 					}
 					if (child2.name == "p2fastestspeed")
 					{
