@@ -754,7 +754,7 @@ public class SceneController : MonoBehaviour {
 
                         howgood.color = Color.black;
                         Text myview = Instantiate<Text>(howgood, howgood.transform.position, howgood.transform.rotation);
-                        Destroy(myview, 0.75f);
+                        Destroy(myview.gameObject, 0.75f);
                         myview.transform.SetParent(canvas1.transform);
                         howgood.gameObject.SetActive(false);
                         if (isServe)
@@ -2418,7 +2418,7 @@ public class SceneController : MonoBehaviour {
                     PERFECTTIME = Time.time + TIME_TRAVEL + timepass1 - 0.1667f;
                     if (DESTINATION.z < -17.5f)
                     {
-                        float test =  -(-15.5f - Target.z);
+                        float test =  -(-17.5f - Target.z);
                         float timepass2 = test / Mathf.Abs(rb.velocity.z* 0.75f);
                         float time3 = yCollision / 9.81f;
                         Vector3 target3;
@@ -2605,7 +2605,7 @@ public class SceneController : MonoBehaviour {
                     if (PLAYER1.GetComponent<CharacterController>().transform.position.x < DESTINATION.x)
                     {
                         PLAYER1DESTINATION = DESTINATION - new Vector3(0.85f, 0f, 0.85f);
-                        PLAYER1DESTINATION.y = PLAYER2.GetComponent<CharacterController>().transform.position.y;
+                        PLAYER1DESTINATION.y = PLAYER1.GetComponent<CharacterController>().transform.position.y;
                         if (!computerNetRushing)
                         {
                             PLAYER2DESTINATION = new Vector3(0, PLAYER2.GetComponent<CharacterController>().transform.position.y, 12f);
@@ -2773,7 +2773,7 @@ public class SceneController : MonoBehaviour {
             howgood.text = "GOOD";
             howgood.gameObject.SetActive(true);
             Text myview = Instantiate<Text>(howgood, howgood.transform.position, howgood.transform.rotation);
-            Destroy(myview, 0.75f);
+            Destroy(myview.gameObject, 0.75f);
             myview.transform.SetParent(canvas1.transform);
             howgood.gameObject.SetActive(false);
             return;
@@ -2787,7 +2787,7 @@ public class SceneController : MonoBehaviour {
             howgood.text = "GOOD";
             howgood.gameObject.SetActive(true);
             Text myview = Instantiate<Text>(howgood, howgood.transform.position, howgood.transform.rotation);
-            Destroy(myview, 0.75f);
+            Destroy(myview.gameObject, 0.75f);
             myview.transform.SetParent(canvas1.transform);
             howgood.gameObject.SetActive(false);
             return;
@@ -2943,7 +2943,7 @@ public class SceneController : MonoBehaviour {
         howgood.gameObject.SetActive(true);
         Text myview1 = Instantiate<Text>(howgood, howgood.transform.position, howgood.transform.rotation);
         myview1.transform.SetParent(canvas1.transform);
-        Destroy(myview1, 0.75f);
+        Destroy(myview1.gameObject, 0.75f);
         howgood.gameObject.SetActive(false);
 
         Vector3 direction1 = h.point - new Vector3(0,0,5.4f);
@@ -3022,7 +3022,7 @@ public class SceneController : MonoBehaviour {
             howgood.text = "GOOD";
             howgood.gameObject.SetActive(true);
             Text myview = Instantiate<Text>(howgood, howgood.transform.position, howgood.transform.rotation);
-            Destroy(myview, 0.75f);
+            Destroy(myview.gameObject, 0.75f);
             myview.transform.SetParent(canvas1.transform);
             howgood.gameObject.SetActive(false);
             return;
@@ -3220,7 +3220,7 @@ public class SceneController : MonoBehaviour {
         }
         howgood.gameObject.SetActive(true);
         Text myview1 = Instantiate<Text>(howgood, howgood.transform.position, howgood.transform.rotation);
-        Destroy(myview1, 0.75f);
+        Destroy(myview1.gameObject, 0.75f);
       
         myview1.transform.SetParent(canvas1.transform);
         howgood.gameObject.SetActive(false);
@@ -3282,7 +3282,7 @@ public class SceneController : MonoBehaviour {
         target.y = 0.07f;
         if (!GAMEMANAGER.STANDINRIGHT)
         {
-            target.x = UnityEngine.Random.Range(-3.6f - Mathf.Max(1, GAMEMANAGER.Player2_Goal / 100) * 2, Mathf.Max(1, GAMEMANAGER.Player2_Goal / 100) * 2);
+            target.x = UnityEngine.Random.Range(-3.6f - Mathf.Min(1, GAMEMANAGER.Player2_Goal / 100) * 2, Mathf.Min(1, GAMEMANAGER.Player2_Goal / 100) * 2);
         
           if (target.x < -3.6f)
             {
@@ -3299,7 +3299,7 @@ public class SceneController : MonoBehaviour {
         }
         else
         {
-            target.x = UnityEngine.Random.Range(-Mathf.Max(1, GAMEMANAGER.Player2_Goal / 100) * 2, 3.74f + Mathf.Max(1, GAMEMANAGER.Player2_Goal / 100) * 2);
+            target.x = UnityEngine.Random.Range(-Mathf.Min(1, GAMEMANAGER.Player2_Goal / 100) * 2, 3.74f + Mathf.Min(1, GAMEMANAGER.Player2_Goal / 100) * 2);
       
             if (target.x > 3.74f)
             {
@@ -3328,7 +3328,7 @@ public class SceneController : MonoBehaviour {
 
         direction = direction.normalized;
 
-        Vector3 increase = direction * UnityEngine.Random.Range(0, 1 - Mathf.Max(1, GAMEMANAGER.Player2_Goal / 100)) *2;
+        Vector3 increase = direction * UnityEngine.Random.Range(0, 1 - Mathf.Min(1, GAMEMANAGER.Player2_Goal / 100)) *2;
         target = target - increase;
 
         Target = target;
@@ -3392,7 +3392,7 @@ public class SceneController : MonoBehaviour {
         }
         Target.y = 0.07f;
 
-        if (UnityEngine.Random.Range(0, 5) > 4)
+        if (UnityEngine.Random.Range(0, 5) >= 4)
         {
             gonnaToCollideWithNet = true;
         }
@@ -3650,7 +3650,7 @@ public class SceneController : MonoBehaviour {
 
                 }
             }
-            else if (UnityEngine.Random.Range(0, 1) > 0.5)
+            else if (UnityEngine.Random.Range(0f, 1f) > 0.5f)
             {
                 Target.z = UnityEngine.Random.Range(-9.35f, -11.89f);
                 Target.y = 0.07f;
@@ -3701,7 +3701,7 @@ public class SceneController : MonoBehaviour {
         float ran = UnityEngine.Random.Range(-2 * (100 - GAMEMANAGER.Player2_Goal) / 100, GAMEMANAGER.Player2_Goal + 10);
 
    
-            BONUSTIME = GAMEMANAGER.Player2_Strong / 150  ;
+            BONUSTIME += GAMEMANAGER.Player2_Strong / 150  ;
 
  
         if (GAMEMANAGER.isOnline)
@@ -3761,7 +3761,7 @@ public class SceneController : MonoBehaviour {
 
 
         Target.y = 0.07f;
-        if (UnityEngine.Random.Range(0, 5) > 4 && ran<=0)
+        if (UnityEngine.Random.Range(0, 5) >= 4 && ran<=0)
         {
             gonnaToCollideWithNet = true;
         }
