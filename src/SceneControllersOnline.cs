@@ -763,6 +763,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 							}
 				            print(TIME_TRAVEL + ", " + BONUSTIME);
 							TIME_TRAVEL -= BONUSTIME;
+							TIME_TRAVEL = Mathf.Max (TIME_TRAVEL, 0.1f);
 
 							Target.y = 0.07f;
 
@@ -903,7 +904,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 							PLAYER1.transform.rotation = Quaternion.LookRotation (PLAYER1DESTINATION - PLAYER1.transform.position);
 
 
-							Interf.CallRpcplayer1serve7 (TIME_TRAVEL, Target, OUT, gonnaToCollideWithNet, PLAYER1DESTINATION, PLAYER2DESTINATION, PERFECTTIME);
+							Interf.CallRpcplayer1serve7 (TIME_TRAVEL, Target, OUT, gonnaToCollideWithNet, PLAYER1DESTINATION, PLAYER2DESTINATION, PERFECTTIME - Time.time);
 
 							
 						}
@@ -1150,7 +1151,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 
 								if (PLAYER1.GetComponent<CharacterController> ().transform.position.x < DESTINATION.x) {
 									PLAYER1DESTINATION = DESTINATION + new Vector3 (-0.9f, 0, 0.8f);
-									PLAYER1DESTINATION.y = PLAYER2.GetComponent<CharacterController> ().transform.position.y;			
+									PLAYER1DESTINATION.y = PLAYER1.GetComponent<CharacterController> ().transform.position.y;			
 									if (PLayer2NetRushing.isOn == false) {
 										PLAYER2DESTINATION = new Vector3 (0, PLAYER2.GetComponent<CharacterController> ().transform.position.y, 12);
 									} else {
@@ -1171,7 +1172,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 								PLAYER1.transform.rotation = Quaternion.LookRotation (PLAYER1DESTINATION - PLAYER1.transform.position);
 
 
-								Interf.CallCmdplayer2serve7 (TIME_TRAVEL, Target, OUT, gonnaToCollideWithNet, PLAYER1DESTINATION, PLAYER2DESTINATION, PERFECTTIME);
+								Interf.CallCmdplayer2serve7 (TIME_TRAVEL, Target, OUT, gonnaToCollideWithNet, PLAYER1DESTINATION, PLAYER2DESTINATION, PERFECTTIME - Time.time);
 							}
 						}
 
@@ -1226,7 +1227,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 	                else
 	                {
 	                    cc.Move(MoveDirection);
-	                    if (distance - MoveDirection.magnitude <= 0.01f)
+	                    if (distance1 - MoveDirection.magnitude <= 0.01f)
 	                    {
 	                        cc.transform.rotation = Quaternion.LookRotation(Vector3.forward);
 	                        cc.Move(Vector3.zero);
@@ -1542,7 +1543,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 
 
 
-					Interf.CallRpcplayer1return2 (TIME_TRAVEL, Target, OUT, gonnaToCollideWithNet, PLAYER1DESTINATION, PLAYER2DESTINATION, PERFECTTIME);
+					Interf.CallRpcplayer1return2 (TIME_TRAVEL, Target, OUT, gonnaToCollideWithNet, PLAYER1DESTINATION, PLAYER2DESTINATION, PERFECTTIME - Time.time);
 				}
 			}
 
@@ -1590,7 +1591,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 	                else
 	                {
 	                    c.Move(MoveDirection);
-	                    if (distance - MoveDirection.magnitude <= 0.01f)
+	                    if (distance1 - MoveDirection.magnitude <= 0.01f)
 	                    {
 	                        c.transform.rotation = Quaternion.LookRotation(Vector3.back);
 	                        c.Move(Vector3.zero);
@@ -1735,8 +1736,8 @@ public class SceneControllerOnline : NetworkBehaviour {
 					isReachedDestination = false;
 					PERFECTTIME = Time.time + TIME_TRAVEL + timetemp - 0.1667f;
 
-					if (DESTINATION.z > 17.5f) {
-						float z = 17.5f - Target.z;
+					if (DESTINATION.z < -17.5f) {
+						float z = 17.5f + Target.z;
 						float timez = z / Mathf.Abs (rb.velocity.z * 0.75f);
 
 
@@ -1909,7 +1910,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 
 
 
-					Interf.CallCmdplayer2return2 (TIME_TRAVEL, Target, OUT, gonnaToCollideWithNet, PLAYER1DESTINATION, PLAYER2DESTINATION, PERFECTTIME);
+					Interf.CallCmdplayer2return2 (TIME_TRAVEL, Target, OUT, gonnaToCollideWithNet, PLAYER1DESTINATION, PLAYER2DESTINATION, PERFECTTIME - Time.time);
 				}
 			}
 	        }
@@ -2197,7 +2198,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 			BONUSTIME = 0;
 		}
 
-		BONUSTIME = 11 / 20F;
+		BONUSTIME = Mathf.Min (BONUSTIME, 11 / 20F);
 
 		Target.y = 0.07f;
 
@@ -2338,7 +2339,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 			BONUSTIME = 0;
 		}
 
-		BONUSTIME = 11 / 20F;
+		BONUSTIME = Mathf.Min (BONUSTIME, 11 / 20F);
 
 		Target.y = 0.07f;
 
@@ -2387,12 +2388,12 @@ public class SceneControllerOnline : NetworkBehaviour {
 		}
 
 		if (TIMEATCLICK <= PERFECTTIME) {
-			TIMEATCLICK += Mathf.Min (1f, GAMEMANAGER.Player1_Goal / 100f * 0.1667f);
+			TIMEATCLICK += Mathf.Min (1f, GAMEMANAGER.Player2_Goal / 100f * 0.1667f);
 			if (TIMEATCLICK > PERFECTTIME) {
 				TIMEATCLICK = PERFECTTIME;
 			}
 		} else {
-			TIMEATCLICK -= Mathf.Min (1f, GAMEMANAGER.Player1_Goal / 100f * 0.1667f);
+			TIMEATCLICK -= Mathf.Min (1f, GAMEMANAGER.Player2_Goal / 100f * 0.1667f);
 			if (TIMEATCLICK < PERFECTTIME) {
 				TIMEATCLICK = PERFECTTIME;
 			}

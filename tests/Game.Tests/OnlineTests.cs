@@ -173,7 +173,7 @@ public class OnlineTests : World
 	}
 
 	// The host's serve as its controller sends it: the toss, the swing at the ball's top, the ball struck; its
-	// time is tp in the final scene and PERFECTTIME in the first.
+	// time is tp in the final scene and the time left to PERFECTTIME in the first.
 	static void HostServe(InterfaceDatas host, Vector3 target, bool outBall, bool net, Vector3 destination2, float time = 0.17f)
 	{
 		host.Rpcplayer1toss();
@@ -242,16 +242,54 @@ public class OnlineTests : World
 		Assert.Equal(15, Manager().Player1CurrentPoint);
 	}
 
+	// The client's own serve, struck early with its player's goal at 0 and the host's at 100: player 2's timing
+	// and statistics, and a ball that flies beyond the service line.
 	[Fact]
-	public void TheFirstSceneTakesTheSentTimeAsTheTimeToHitTheServe()
+	public void TheClientsEarlyServeIsPlayerTwosAndFliesOut()
+	{
+		Scenes.OnlinePeer(false);
+		GameManager gm = Manager();
+		gm.Player1Turn = false;
+		gm.Player1_Goal = 100;
+		SceneControllerOnlineFinal sc = Scenes.OnlineFinal();
+		Scenes.Frame();
+		sc.matchready();
+		sc.ready();
+		WaitForServe(sc);
+		Finger.Tap(new Vector2(900, 300));
+		Scenes.Frames(11);
+		Finger.Swipe(new Vector2(900, 300), new Vector2(900, 500));
+		Scenes.Frames(20);
+		Assert.Contains("Cmdplayer2serve7", NetworkBehaviour.sent);
+		Assert.Equal("EARLY", sc.howgood.text);
+		Assert.True(sc.Target.z < -6.8f);
+		Assert.Equal(1, gm.p2firstservecount);
+		Assert.Equal(0, gm.p1firstservecount);
+	}
+
+	[Fact]
+	public void TheClientsTouchBeforeItsPlayerArrivesKeepsItsTime()
+	{
+		InterfaceDatas host = ClientWaits(out SceneControllerOnlineFinal sc);
+		HostServe(host, new Vector3(1f, 0.07f, 6f), false, false, sc.PLAYER2.transform.position + new Vector3(3f, 0f, 0f));
+		Input.touches.Add(new Touch { phase = TouchPhase.Began, position = new Vector2(900, 500) });
+		Scenes.Frame();
+		Input.touches.Clear();
+		float touched = Time.time;
+		for (int i = 0; i < 100 && !sc.isReachedDestination; i++) Scenes.Frame();
+		Assert.True(sc.isReachedDestination && Time.time > touched);
+		Assert.Equal(touched, sc.TIMEATCLICK);
+	}
+
+	[Fact]
+	public void TheFirstSceneTakesTheSentTimeAsTheTimeLeftToHitTheServe()
 	{
 		InterfaceDatas host = Scenes.OnlinePeer(false);
 		SceneControllerOnline sc = Scenes.OnlineFirst();
 		GameObject.Find("Datas").GetComponent<Datas>().readyforprematch = true;
 		WaitForServe(sc);
-		float perfect = Time.time + 43 * 0.02f + 1.1f;
-		HostServe(host, new Vector3(1f, 0.07f, 6f), false, false, new Vector3(2f, 0f, 11f), perfect);
-		Assert.Equal(perfect, sc.PERFECTTIME, 3);
+		HostServe(host, new Vector3(1f, 0.07f, 6f), false, false, new Vector3(2f, 0f, 11f), 1.1f);
+		Assert.Equal(Time.time + 1.1f, sc.PERFECTTIME, 3);
 	}
 
 	[Fact]

@@ -161,13 +161,14 @@ public class InterfaceDatas : NetworkBehaviour
 	}
 
 	// The ball's flight after a serve or a return: from the values sent, as the hitter's controller set it. The
-	// first scene sends its PERFECTTIME where the final scene sends tp, the time from the bounce to the hit.
+	// first scene sends the time left to its PERFECTTIME where the final scene sends tp, the time from the bounce
+	// to the hit.
 	void Flight(int player, bool serve, float travel, Vector3 target, bool outBall, bool net, Vector3 destination1, Vector3 destination2, float tp)
 	{
 		dynamic sc = Controller();
 		if (sc is SceneControllerOnline)
 		{
-			tp += 0.1667f - travel - Time.time;
+			tp += 0.1667f - travel;
 		}
 		Rigidbody rb = sc.rb;
 		GameObject ball = sc.BALL;

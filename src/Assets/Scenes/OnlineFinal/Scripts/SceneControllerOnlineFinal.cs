@@ -616,7 +616,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                     howgood.text = "LATE";
                     howgood.color = Color.black;
                     Text h = Instantiate(howgood, howgood.transform.position, howgood.transform.rotation);
-                    Destroy(h, 0.75f);
+                    Destroy(h.gameObject, 0.75f);
                     h.transform.SetParent(canvas1.transform);
                     howgood.gameObject.SetActive(false);
                     if (isServe)
@@ -1409,11 +1409,11 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                                 SpeedBoard.GetComponent<SpeedBoard>().time = Time.time + 0.25f;
                                 if (number_of_fail == 0)
                                 {
-                                    GAMEMANAGER.p1firstservecount += 1;
+                                    GAMEMANAGER.p2firstservecount += 1;
                                 }
                                 else
                                 {
-                                    GAMEMANAGER.p1firstservesuccesscount -= 1;
+                                    GAMEMANAGER.p2firstservesuccesscount -= 1;
                                 }
                                 UpT();
                                 if (TIME_TRAVEL < 0.35f)
@@ -1427,9 +1427,9 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                                 SpeedText.text = System.Math.Round(rb.velocity.magnitude * 2.25f, 2) + " mph";
                                 if (OUT == false && gonnaToCollideWithNet == false)
                                 {
-                                    if (rb.velocity.magnitude * 2.25f > GAMEMANAGER.p1fastestspeed)
+                                    if (rb.velocity.magnitude * 2.25f > GAMEMANAGER.p2fastestspeed)
                                     {
-                                        GAMEMANAGER.p1fastestspeed = (float)System.Math.Round(rb.velocity.magnitude * 2.25f, 2);
+                                        GAMEMANAGER.p2fastestspeed = (float)System.Math.Round(rb.velocity.magnitude * 2.25f, 2);
                                     }
                                 }
                                 yCollision = rb.velocity.y - 9.81f * TIME_TRAVEL;
@@ -1650,7 +1650,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                     else
                     {
                         player1_character.Move(MoveDirection);
-                        if (distance2 - MoveDirection.magnitude <= 0.01f)
+                        if (distance1 - MoveDirection.magnitude <= 0.01f)
                         {
                             player1_character.transform.rotation = Quaternion.LookRotation(Vector3.forward);
                             player1_character.Move(Vector3.zero);
@@ -2072,7 +2072,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                                 PLAYER2.GetComponent<Animator>().Play("Ready1");
                             }
                             isReachedDestination = true;
-                            TIMEATCLICK = Time.time;
+                            if (!HAVECLICKEDINNEWPHASE) TIMEATCLICK = Time.time;
                         }
                         else
                         {
@@ -2215,10 +2215,10 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                         PERFECTTIME = Time.time + TIME_TRAVEL + time_reach_highest_point - 0.1667f;
                         float timetravel_max = time_reach_highest_point;
 
-                        if (DESTINATION.z > 17.5f)
+                        if (DESTINATION.z < -17.5f)
                         {
                             float collide_time;
-                            collide_time = (17.5f - Target.z) / Mathf.Abs((rb.velocity.z * 0.75f));
+                            collide_time = (17.5f + Target.z) / Mathf.Abs((rb.velocity.z * 0.75f));
                             time_reach_highest_point = (yCollision / 9.81f);
                             if(time_reach_highest_point > collide_time) {
 
@@ -2381,7 +2381,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                         Player1HittingTurn = !Player1HittingTurn;
                         if (PLAYER1.GetComponent<CharacterController>().transform.position.x < DESTINATION.x)
                         {
-                            PLAYER1DESTINATION = DESTINATION - new Vector3(-0.9f, 0, 0.8f);
+                            PLAYER1DESTINATION = DESTINATION + new Vector3(-0.9f, 0, -0.8f);
                             PLAYER1DESTINATION.y = PLAYER1.GetComponent<CharacterController>().transform.position.y;
                             if (Player2NetRushing.isOn == false)
                             {
@@ -2395,8 +2395,8 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                         }
                         else
                         {
-                            PLAYER1DESTINATION = DESTINATION - new Vector3(0.85f, 0f, 0.85f);
-                            PLAYER2DESTINATION.y = PLAYER2.GetComponent<CharacterController>().transform.position.y;
+                            PLAYER1DESTINATION = DESTINATION + new Vector3(0.85f, 0f, -0.85f);
+                            PLAYER1DESTINATION.y = PLAYER1.GetComponent<CharacterController>().transform.position.y;
                             if (Player2NetRushing.isOn == false)
                             {
                                 PLAYER2DESTINATION = new Vector3(0,PLAYER1.GetComponent<CharacterController>().transform.position.y, 12);
@@ -2628,7 +2628,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
         howgood.gameObject.SetActive(true);
         Text h = Instantiate(howgood, howgood.transform.position, howgood.transform.rotation);
         h.transform.SetParent(canvas1.transform);
-        Destroy(h, 0.75f);
+        Destroy(h.gameObject, 0.75f);
         howgood.gameObject.SetActive(false);
         Vector3 hh = hit_object.point - new Vector3(0, 0, -5.4f);
         hh = hh.normalized;
@@ -2774,7 +2774,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
         howgood.gameObject.SetActive(true);
         Text h = Instantiate(howgood, howgood.transform.position, howgood.transform.rotation);
         h.transform.SetParent(canvas1.transform);
-        Destroy(h, 0.75f);
+        Destroy(h.gameObject, 0.75f);
         howgood.gameObject.SetActive(false);
         Vector3 hh = hit_object.point - new Vector3(0, 0, 5.4f);
         hh = hh.normalized;
@@ -2829,7 +2829,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
             howgood.text = "GOOD";
             howgood.gameObject.SetActive(true);
             Text h2 = Instantiate(howgood, howgood.transform.position, howgood.transform.rotation);
-            Destroy(h2, 0.75f);
+            Destroy(h2.gameObject, 0.75f);
             h2.transform.SetParent(canvas1.transform);
             howgood.gameObject.SetActive(false);
 
@@ -2992,7 +2992,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
             }
             howgood.gameObject.SetActive(true);
             Text h = Instantiate(howgood, howgood.transform.position, howgood.transform.rotation);
-            Destroy(h, 0.75f);
+            Destroy(h.gameObject, 0.75f);
             h.transform.SetParent(canvas1.transform);
             howgood.gameObject.SetActive(false);
             Vector3 hh = t2.normalized;
@@ -3143,14 +3143,14 @@ public class SceneControllerOnlineFinal : MonoBehaviour
         }
         if (TIMEATCLICK <= PERFECTTIME)
         {
-            TIMEATCLICK += Mathf.Min(1f, (GAMEMANAGER.Player1_Goal_TMP / 100.0f)) * 0.1667f;
+            TIMEATCLICK += Mathf.Min(1f, (GAMEMANAGER.Player2_Goal / 100.0f)) * 0.1667f;
             if (TIMEATCLICK > PERFECTTIME) {
                 TIMEATCLICK = PERFECTTIME;
             }
         }
         else
         {
-            TIMEATCLICK -= Mathf.Min(1f, (GAMEMANAGER.Player1_Goal_TMP / 100.0f)) * 0.1667f;
+            TIMEATCLICK -= Mathf.Min(1f, (GAMEMANAGER.Player2_Goal / 100.0f)) * 0.1667f;
             if (TIMEATCLICK < PERFECTTIME) {
                 TIMEATCLICK = PERFECTTIME;
             }
@@ -3199,13 +3199,13 @@ public class SceneControllerOnlineFinal : MonoBehaviour
 
         howgood.gameObject.SetActive(true);
         Text h = Instantiate(howgood, howgood.transform.position, howgood.transform.rotation);
-        Destroy(h, 0.75f);
+        Destroy(h.gameObject, 0.75f);
         h.transform.SetParent(canvas1.transform);
         howgood.gameObject.SetActive(false);
         Vector3 hh = t2.normalized;
-        Vector3 distancetmp = hh * Random.Range(0, 1 - Mathf.Min(1f, (GAMEMANAGER.Player1_Goal_TMP / 100.0f))) * 2.0f;
+        Vector3 distancetmp = hh * Random.Range(0, 1 - Mathf.Min(1f, (GAMEMANAGER.Player2_Goal / 100.0f))) * 2.0f;
         Target = hit_object.point - distancetmp;
-        BONUSTIME += GAMEMANAGER.Player1_Strong_TMP / 150f;
+        BONUSTIME += GAMEMANAGER.Player2_Strong / 150f;
         BONUSTIME = Mathf.Min(BONUSTIME, 0.75f);
         if (OUT && gonnaToCollideWithNet == false)
         {
@@ -3215,15 +3215,15 @@ public class SceneControllerOnlineFinal : MonoBehaviour
             }
             while(OUT == false) {
                 Target = Target + distancetmp;
-                if(PLAYER1.transform.position.x > 0) {
-                    if (Target.x < -3.8f || Target.x > 0.17f || Target.z > 6.8 || Target.z < 0)
+                if(PLAYER2.transform.position.x > 0) {
+                    if (Target.x < -3.8f || Target.x > 0.17f || Target.z < -6.8f || Target.z > 0)
                     {
                         OUT = true;
                         persionisgonnatowin = 2;
                     }
                 }
                 else {
-                    if (Target.x > 3.95f || Target.x < -0.17f || Target.z > 6.8f || Target.z < 0)
+                    if (Target.x > 3.95f || Target.x < -0.17f || Target.z < -6.8f || Target.z > 0)
                     {
                         OUT = true;
                         persionisgonnatowin = 2;
