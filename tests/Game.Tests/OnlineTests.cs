@@ -282,7 +282,7 @@ public class OnlineTests : World
 	}
 
 	[Fact]
-	public void TheFirstSceneTakesTheSentTimeAsTheTimeLeftToHitTheServe()
+	public void TheFirstSceneOnTheClientTakesTheTimeLeftToTheHitAndTimesItsReturnWithItsOwnGoal()
 	{
 		InterfaceDatas host = Scenes.OnlinePeer(false);
 		SceneControllerOnline sc = Scenes.OnlineFirst();
@@ -290,6 +290,16 @@ public class OnlineTests : World
 		WaitForServe(sc);
 		HostServe(host, new Vector3(1f, 0.07f, 6f), false, false, new Vector3(2f, 0f, 11f), 1.1f);
 		Assert.Equal(Time.time + 1.1f, sc.PERFECTTIME, 3);
+
+		// The client's early return is timed with its own player's goal, not the host's.
+		Manager().Player1_Goal = 100;
+		for (int i = 0; i < 200 && Time.time < sc.PERFECTTIME - 0.3f; i++) Scenes.Frame();
+		float perfect = sc.PERFECTTIME;
+		NetworkBehaviour.sent.Clear();
+		Finger.Swipe(new Vector2(900, 500), new Vector2(880, 300), 3);
+		Scenes.Frames(30);
+		Assert.Equal(new[] { "Cmdplayer2return", "Cmdplayer2return2" }, NetworkBehaviour.sent);
+		Assert.True(sc.TIMEATCLICK < perfect - 0.1f);
 	}
 
 	[Fact]
