@@ -3246,7 +3246,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
         t2.z = Random.Range(-5.4f, -6.24f);
         t2.y = 0.07f;
         if (!GAMEMANAGER.STANDINRIGHT) {
-            t2.x = Random.Range(-3.6f - Mathf.Max(1.0f,(GAMEMANAGER.Player2_Goal/ 100.0f))*2,Mathf.Max(1.0f,(GAMEMANAGER.Player2_Goal/ 100.0f))*2);
+            t2.x = Random.Range(-3.6f - Mathf.Min(1.0f,(GAMEMANAGER.Player2_Goal/ 100.0f))*2,Mathf.Min(1.0f,(GAMEMANAGER.Player2_Goal/ 100.0f))*2);
             if(t2.x < -3.6f) {
                 t2.x = -3.6f;
             }
@@ -3254,7 +3254,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                 t2.x = 0.1f;
             }
         }else {
-            t2.x = Random.Range(-Mathf.Max(1.0f,(GAMEMANAGER.Player2_Goal/ 100.0f))*2,3.74f + Mathf.Max(1.0f,(GAMEMANAGER.Player2_Goal/ 100.0f))*2);
+            t2.x = Random.Range(-Mathf.Min(1.0f,(GAMEMANAGER.Player2_Goal/ 100.0f))*2,3.74f + Mathf.Min(1.0f,(GAMEMANAGER.Player2_Goal/ 100.0f))*2);
             if(t2.x > 3.74f) {
                 t2.x = 3.74f;
             }
@@ -3273,7 +3273,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
             location_returnball = t2 - new Vector3(2.0f, 0.07f, -4.4f);
         }
         location_returnball = location_returnball.normalized;
-        direction_returnball = location_returnball * Random.Range(0, 1- Mathf.Max(1.0f,(GAMEMANAGER.Player2_Goal/ 100.0f))) * 2.0f;
+        direction_returnball = location_returnball * Random.Range(0, 1- Mathf.Min(1.0f,(GAMEMANAGER.Player2_Goal/ 100.0f))) * 2.0f;
         t2 -= direction_returnball;
         Target = t2;
         BONUSTIME = GAMEMANAGER.Player2_Strong / 150f;
@@ -3313,7 +3313,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
             }
         }
         Target.y = 0.07f;
-        if(Random.Range(0,5) > 4) {
+        if(Random.Range(0,5) >= 4) {
             gonnaToCollideWithNet = true;
         }
         else {
@@ -3481,7 +3481,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
             Debug.Log(BONUSTIME + " the bonus 2");
 
             Target.y = 0.07f;
-            if(Random.Range(0,5) > 4 && actuallModifyOut <= 0) {
+            if(Random.Range(0,5) >= 4 && actuallModifyOut <= 0) {
                 gonnaToCollideWithNet = true;
             }
             else {
