@@ -3392,7 +3392,7 @@ public class SceneController : MonoBehaviour {
         }
         Target.y = 0.07f;
 
-        if (UnityEngine.Random.Range(0, 5) >= 4)
+        if (UnityEngine.Random.Range(0, 5) > 4)
         {
             gonnaToCollideWithNet = true;
         }

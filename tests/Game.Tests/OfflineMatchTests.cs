@@ -34,6 +34,19 @@ public class OfflineMatchTests : World
 		Assert.True(sc.INFO.gameObject.activeSelf);
 	}
 
+	// A serve drawn for the net flies as a good one (its caller clears the net flag): its point must still end.
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	[InlineData(3)]
+	public void TheComputersServesToAPlayerWhoDoesNotSwingEachEndTheirPoint(int seed)
+	{
+		UnityEngine.Random.InitState(seed);
+		Start(false);
+		for (int i = 0; i < 20000 && gm.Player2NumberCurrentWonGames == 0 && gm.Player1NumberCurrentWonGames == 0; i++) Scenes.Frame();
+		Assert.Equal(1, gm.Player1NumberCurrentWonGames + gm.Player2NumberCurrentWonGames);
+	}
+
 	[Fact]
 	public void ReadyClearsTheDemoCrowdAndTheBoardShowsTheServesSpeed()
 	{

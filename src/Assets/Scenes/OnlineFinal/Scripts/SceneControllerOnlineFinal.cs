@@ -3313,7 +3313,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
             }
         }
         Target.y = 0.07f;
-        if(Random.Range(0,5) >= 4) {
+        if(Random.Range(0,5) > 4) {
             gonnaToCollideWithNet = true;
         }
         else {
