@@ -1,19 +1,11 @@
-using 
-System.Collections.Generic;
-using 
-UnityEngine;
-using 
-UnityEngine.UI;
-using 
-UnityEngine.Networking;
-using 
-UnityEngine.Networking.Match;
-using 
-System.Collections;
-using 
-System.Net;
-using 
-System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Networking;
+using UnityEngine.Networking.Match;
+using System.Collections;
+using System.Net;
+using System;
 
 public class EOMO_Manager: MonoBehaviour
 {
