@@ -100,8 +100,8 @@ public class GameManager : MonoBehaviour
 	void Awake()
 	{
 		DontDestroyOnLoad(this);
-		int apt = PlayerPrefs.GetInt("isFirstTime");
-		if (apt != 34)
+		int isFirstTime = PlayerPrefs.GetInt("isFirstTime");
+		if (isFirstTime != 34)
 		{
 			PlayerPrefs.SetInt("myid", Random.Range(0, int.MaxValue));
 			PlayerPrefs.SetFloat("musicvolume", 1.0f);
@@ -760,43 +760,42 @@ public class GameManager : MonoBehaviour
 				PlayerPrefs.SetInt(PlayerPrefs.GetInt("whichtour").ToString() + "won", 1);
 			}
 
-			int mm = PlayerPrefs.GetInt("mymoney");
-			mm += prize;
-			int me = PlayerPrefs.GetInt("moneyearned");
-			me += prize;
-			PlayerPrefs.SetInt("moneyearned", me);
-			PlayerPrefs.SetInt("mymoney", mm);
+			int mymoney = PlayerPrefs.GetInt("mymoney");
+			mymoney += prize;
+			int moneyearned = PlayerPrefs.GetInt("moneyearned");
+			moneyearned += prize;
+			PlayerPrefs.SetInt("moneyearned", moneyearned);
+			PlayerPrefs.SetInt("mymoney", mymoney);
 			PlayerPrefs.SetInt("CurrentRound", 1);
 
 		}
 		else
 		{
-			int[] RoundPlayerFirstPlace = new int[17];
-			RoundPlayerFirstPlace = PlayerPrefsX.GetIntArray("r" + currentround.ToString());
+			int[] RoundPlayerFirstPlace = PlayerPrefsX.GetIntArray("r" + currentround.ToString());
 			currentround++;
-			int MMMMMM = 16 / (int)Mathf.Pow(2, currentround - 1);
-			int[] temp = new int[MMMMMM + 1];
+			int playersInNextRound = 16 / (int)Mathf.Pow(2, currentround - 1);
+			int[] nextRound = new int[playersInNextRound + 1];
 			for (int i = 1; i <= 16 / (int)Mathf.Pow(2, currentround - 2); i = i + 2)
 			{
 				if (RoundPlayerFirstPlace[i] != PlayerPrefs.GetInt("MyPlace") && RoundPlayerFirstPlace[i + 1] != PlayerPrefs.GetInt("MyPlace"))
 				{
 					if (Random.Range(0, 100) > 50)
 					{
-						temp[(i + 1) / 2] = RoundPlayerFirstPlace[i];
+						nextRound[(i + 1) / 2] = RoundPlayerFirstPlace[i];
 					}
 					else
 					{
-						temp[(i + 1) / 2] = RoundPlayerFirstPlace[i + 1];
+						nextRound[(i + 1) / 2] = RoundPlayerFirstPlace[i + 1];
 					}
 				}
 				else
 				{
-					temp[(i + 1) / 2] = PlayerPrefs.GetInt("MyPlace");
+					nextRound[(i + 1) / 2] = PlayerPrefs.GetInt("MyPlace");
 				}
 			}
 
 			PlayerPrefs.SetInt("CurrentRound", currentround);
-			PlayerPrefsX.SetIntArray("r" + (currentround).ToString(), temp);
+			PlayerPrefsX.SetIntArray("r" + (currentround).ToString(), nextRound);
 		}
 	}
 
