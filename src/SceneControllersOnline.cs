@@ -796,9 +796,9 @@ public class SceneControllerOnline : NetworkBehaviour {
 							float ditanceupnet = H1;
 
 							float ahorizontal = rb.velocity.x * timetemp * 0.75f;
-							float nghieng = rb.velocity.z * timetemp * 0.75f;
+							float aforward = rb.velocity.z * timetemp * 0.75f;
 
-							DESTINATION = new Vector3 (Target.x + ahorizontal, ditanceupnet, Target.z + nghieng);
+							DESTINATION = new Vector3 (Target.x + ahorizontal, ditanceupnet, Target.z + aforward);
 							PERFECTTIME = Time.time + TIME_TRAVEL + timetemp - 0.1667f;
 							timeToCollide = Time.time + TIME_TRAVEL;
 
@@ -1068,9 +1068,9 @@ public class SceneControllerOnline : NetworkBehaviour {
 								float ditanceupnet = H1;
 
 								float ahorizontal = rb.velocity.x * timetemp * 0.75f;
-								float nghieng = rb.velocity.z * timetemp * 0.75f;
+								float aforward = rb.velocity.z * timetemp * 0.75f;
 
-								DESTINATION = new Vector3 (Target.x + ahorizontal, ditanceupnet, Target.z + nghieng);
+								DESTINATION = new Vector3 (Target.x + ahorizontal, ditanceupnet, Target.z + aforward);
 								PERFECTTIME = Time.time + TIME_TRAVEL + timetemp - 0.1667f;
 								timeToCollide = Time.time + TIME_TRAVEL;
 
@@ -1362,9 +1362,9 @@ public class SceneControllerOnline : NetworkBehaviour {
 					float ditanceupnet = H1;
 
 					float ahorizontal = rb.velocity.x * timetemp * 0.75f;
-					float nghieng = rb.velocity.z * timetemp * 0.75f;
+					float aforward = rb.velocity.z * timetemp * 0.75f;
 
-					DESTINATION = new Vector3 (Target.x + ahorizontal, ditanceupnet, Target.z + nghieng);
+					DESTINATION = new Vector3 (Target.x + ahorizontal, ditanceupnet, Target.z + aforward);
 
 	               
 					isReachedDestination = false;
@@ -1375,20 +1375,20 @@ public class SceneControllerOnline : NetworkBehaviour {
 						float timez = z / Mathf.Abs (rb.velocity.z * 0.75f);
 
 
-						float kidnet = yCollision / 9.81f;
+						float time_reach_highest_point = yCollision / 9.81f;
 
-						Vector3 da;
+						Vector3 destination;
 
-						if (kidnet > timez) {
-							da = new Vector3 (Target.x + rb.velocity.x * timez * 0.75f, yCollision * timez - timez * timez * 9.81f / 2 + 0.07f,
+						if (time_reach_highest_point > timez) {
+							destination = new Vector3 (Target.x + rb.velocity.x * timez * 0.75f, yCollision * timez - timez * timez * 9.81f / 2 + 0.07f,
 								Target.z + rb.velocity.z * timez * 0.75f);
 						} else {
-							da = new Vector3 (Target.x + rb.velocity.x * timez * 0.75f, yCollision * kidnet - kidnet * kidnet * 9.81f / 2 + 0.07f
-							- (timez - kidnet) * (timez - kidnet) * 9.81f / 2, Target.z + rb.velocity.z * timez * 0.75f);
+							destination = new Vector3 (Target.x + rb.velocity.x * timez * 0.75f, yCollision * time_reach_highest_point - time_reach_highest_point * time_reach_highest_point * 9.81f / 2 + 0.07f
+							- (timez - time_reach_highest_point) * (timez - time_reach_highest_point) * 9.81f / 2, Target.z + rb.velocity.z * timez * 0.75f);
 						}
 
 
-						DESTINATION = da;
+						DESTINATION = destination;
 						PERFECTTIME = Time.time + timez - 0.1667f + TIME_TRAVEL;
 					}
 
@@ -1406,12 +1406,12 @@ public class SceneControllerOnline : NetworkBehaviour {
 					}
 
 
-					float ham1;
+					float distancehit1;
 					float timehit1;
 
-					ham1 = (Mathf.Abs (BALL.transform.position.z) + 0.5f);
+					distancehit1 = (Mathf.Abs (BALL.transform.position.z) + 0.5f);
 	             
-					timehit1 = ham1 / Mathf.Abs (rb.velocity.z);
+					timehit1 = distancehit1 / Mathf.Abs (rb.velocity.z);
 
 					float timeh1 = rb.velocity.y / 9.81f;
 
@@ -1422,11 +1422,11 @@ public class SceneControllerOnline : NetworkBehaviour {
 					} else {
 						toss1 = rb.transform.position.y + rb.velocity.y * timeh1 - timeh1 * timeh1 * 0.5f * 9.81f - (timehit1 - timeh1) * (timehit1 - timeh1) * 0.5f * 9.81f;
 					}
-					Vector3 PPP = new Vector3 (rb.transform.position.x + rb.velocity.x * timehit1, toss1, rb.transform.position.z + rb.velocity.z * timehit1);
+					Vector3 hitpoint1 = new Vector3 (rb.transform.position.x + rb.velocity.x * timehit1, toss1, rb.transform.position.z + rb.velocity.z * timehit1);
 
 
-					if (Vector3.Distance (PLAYER2.transform.position, PPP) < Vector3.Distance (PLAYER2.transform.position, DESTINATION)) {
-						DESTINATION = PPP;
+					if (Vector3.Distance (PLAYER2.transform.position, hitpoint1) < Vector3.Distance (PLAYER2.transform.position, DESTINATION)) {
+						DESTINATION = hitpoint1;
 						PERFECTTIME = Time.time + timehit1 - 0.1667f;
 					}
 
@@ -1728,9 +1728,9 @@ public class SceneControllerOnline : NetworkBehaviour {
 					float ditanceupnet = H1;
 
 					float ahorizontal = rb.velocity.x * timetemp * 0.75f;
-					float nghieng = rb.velocity.z * timetemp * 0.75f;
+					float aforward = rb.velocity.z * timetemp * 0.75f;
 
-					DESTINATION = new Vector3 (Target.x + ahorizontal, ditanceupnet, Target.z + nghieng);
+					DESTINATION = new Vector3 (Target.x + ahorizontal, ditanceupnet, Target.z + aforward);
 
 	               
 					isReachedDestination = false;
@@ -1741,20 +1741,20 @@ public class SceneControllerOnline : NetworkBehaviour {
 						float timez = z / Mathf.Abs (rb.velocity.z * 0.75f);
 
 
-						float kidnet = yCollision / 9.81f;
+						float time_reach_highest_point = yCollision / 9.81f;
 
-						Vector3 da;
+						Vector3 destination;
 
-						if (kidnet > timez) {
-							da = new Vector3 (Target.x + rb.velocity.x * timez * 0.75f, yCollision * timez - timez * timez * 9.81f / 2 + 0.07f,
+						if (time_reach_highest_point > timez) {
+							destination = new Vector3 (Target.x + rb.velocity.x * timez * 0.75f, yCollision * timez - timez * timez * 9.81f / 2 + 0.07f,
 								Target.z + rb.velocity.z * timez * 0.75f);
 						} else {
-							da = new Vector3 (Target.x + rb.velocity.x * timez * 0.75f, yCollision * kidnet - kidnet * kidnet * 9.81f / 2 + 0.07f
-							- (timez - kidnet) * (timez - kidnet) * 9.81f / 2, Target.z + rb.velocity.z * timez * 0.75f);
+							destination = new Vector3 (Target.x + rb.velocity.x * timez * 0.75f, yCollision * time_reach_highest_point - time_reach_highest_point * time_reach_highest_point * 9.81f / 2 + 0.07f
+							- (timez - time_reach_highest_point) * (timez - time_reach_highest_point) * 9.81f / 2, Target.z + rb.velocity.z * timez * 0.75f);
 						}
 
 
-						DESTINATION = da;
+						DESTINATION = destination;
 						PERFECTTIME = Time.time + timez - 0.1667f + TIME_TRAVEL;
 					}
 
@@ -1772,12 +1772,12 @@ public class SceneControllerOnline : NetworkBehaviour {
 					}
 
 
-					float ham1;
+					float distancehit1;
 					float timehit1;
 
-					ham1 = (Mathf.Abs (BALL.transform.position.z) + 0.5f);
+					distancehit1 = (Mathf.Abs (BALL.transform.position.z) + 0.5f);
 	             
-					timehit1 = ham1 / Mathf.Abs (rb.velocity.z);
+					timehit1 = distancehit1 / Mathf.Abs (rb.velocity.z);
 
 					float timeh1 = rb.velocity.y / 9.81f;
 
@@ -1788,11 +1788,11 @@ public class SceneControllerOnline : NetworkBehaviour {
 					} else {
 						toss1 = rb.transform.position.y + rb.velocity.y * timeh1 - timeh1 * timeh1 * 0.5f * 9.81f - (timehit1 - timeh1) * (timehit1 - timeh1) * 0.5f * 9.81f;
 					}
-					Vector3 PPP = new Vector3 (rb.transform.position.x + rb.velocity.x * timehit1, toss1, rb.transform.position.z + rb.velocity.z * timehit1);
+					Vector3 hitpoint1 = new Vector3 (rb.transform.position.x + rb.velocity.x * timehit1, toss1, rb.transform.position.z + rb.velocity.z * timehit1);
 
 
-					if (Vector3.Distance (PLAYER1.transform.position, PPP) < Vector3.Distance (PLAYER1.transform.position, DESTINATION)) {
-						DESTINATION = PPP;
+					if (Vector3.Distance (PLAYER1.transform.position, hitpoint1) < Vector3.Distance (PLAYER1.transform.position, DESTINATION)) {
+						DESTINATION = hitpoint1;
 						PERFECTTIME = Time.time + timehit1 - 0.1667f;
 					}
 
@@ -2059,11 +2059,11 @@ public class SceneControllerOnline : NetworkBehaviour {
 
 	
 
-		Vector3 cv = hit.point - new Vector3 (0, 0, 5.4f);
+		Vector3 aimdirection = hit.point - new Vector3 (0, 0, 5.4f);
 
-		cv = cv.normalized;
+		aimdirection = aimdirection.normalized;
 
-		Vector3 bonusdirection = cv * UnityEngine.Random.Range (0f, 1f - Mathf.Min (1f, GAMEMANAGER.Player1_Goal / 100f)) * 3;
+		Vector3 bonusdirection = aimdirection * UnityEngine.Random.Range (0f, 1f - Mathf.Min (1f, GAMEMANAGER.Player1_Goal / 100f)) * 3;
 
 		Target = hit.point - bonusdirection;
 
@@ -2106,7 +2106,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 			print(Target.z);
 			if (PLAYER1TARGET.y >= 0) {
 
-				if (Mathf.Abs ((float)(Target.z - 6.47f)) > 0.00001f) {
+				if (Mathf.Abs (Target.z - 6.47f) > 0.00001f) {
 					Target.x = Target.x - 0.06762f;
 					Target.z = Target.z - 0.01792f;
 
@@ -2117,7 +2117,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 					Target.y = 0.07f;
 				}
 			} else {
-				if (Mathf.Abs ((float)(Target.z - 6.47f)) < 0.00001f) {
+				if (Mathf.Abs (Target.z - 6.47f) < 0.00001f) {
 					Target.x = Target.x + 0.06762f;
 					Target.z = Target.z - 0.01792f;
 
@@ -2151,7 +2151,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 
 			if (PLAYER1TARGET.y >= 0) {
 				
-				if (Mathf.Abs ((float)(Target.z - 6.47f)) < 0.00001f) {
+				if (Mathf.Abs (Target.z - 6.47f) < 0.00001f) {
 					Target.x = Target.x - 0.06762f;
 					Target.z = Target.z - 0.01792f;
 					Target.y = 0.07f;
@@ -2160,7 +2160,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 					Target.y = 0.07f;
 				}
 			} else {
-				if (Mathf.Abs ((float)(Target.z - 6.47f)) < 0.00001f) {
+				if (Mathf.Abs (Target.z - 6.47f) < 0.00001f) {
 					Target.x = Target.x + 0.06762f;
 					Target.z = Target.z - 0.01792f;
 					Target.y = 0.07f;
@@ -2244,7 +2244,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 			print("SAFSADFSADFsadfs" + Target);
 			if (PLAYER1TARGET.y >= 0) {
 
-				if (Mathf.Abs ((float)(Target.z + 6.47f)) > 0.00001f) {
+				if (Mathf.Abs (Target.z + 6.47f) > 0.00001f) {
 					Target.x = Target.x - 0.06762f;
 					Target.z = Target.z - 0.01792f;
 
@@ -2255,7 +2255,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 					Target.y = 0.07f;
 				}
 			} else {
-				if (Mathf.Abs ((float)(Target.z + 6.47f)) < 0.00001f) {
+				if (Mathf.Abs (Target.z + 6.47f) < 0.00001f) {
 					Target.x = Target.x + 0.06762f;
 					Target.z = Target.z - 0.01792f;
 
@@ -2292,7 +2292,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 
 			if (PLAYER1TARGET.y >= 0) {
 
-				if (Mathf.Abs ((float)(Target.z + 6.47f)) < 0.00001f) {
+				if (Mathf.Abs (Target.z + 6.47f) < 0.00001f) {
 					Target.x = Target.x - 0.06762f;
 					Target.z = Target.z - 0.01792f;
 					Target.y = 0.07f;
@@ -2301,7 +2301,7 @@ public class SceneControllerOnline : NetworkBehaviour {
 					Target.y = 0.07f;
 				}
 			} else {
-				if (Mathf.Abs ((float)(Target.z + 6.47f)) < 0.00001f) {
+				if (Mathf.Abs (Target.z + 6.47f) < 0.00001f) {
 					Target.x = Target.x + 0.06762f;
 					Target.z = Target.z - 0.01792f;
 					Target.y = 0.07f;
@@ -2424,11 +2424,11 @@ public class SceneControllerOnline : NetworkBehaviour {
 
 	
 
-		Vector3 cv = hit.point - new Vector3 (0, 0, 5.4f);
+		Vector3 aimdirection = hit.point - new Vector3 (0, 0, 5.4f);
 
-		cv = cv.normalized;
+		aimdirection = aimdirection.normalized;
 
-		Vector3 bonusdirection = cv * UnityEngine.Random.Range (0f, 1f - Mathf.Min (1f, GAMEMANAGER.Player2_Goal / 100.0f)) * (3f);
+		Vector3 bonusdirection = aimdirection * UnityEngine.Random.Range (0f, 1f - Mathf.Min (1f, GAMEMANAGER.Player2_Goal / 100.0f)) * (3f);
 
 		Target = hit.point - bonusdirection;
 

@@ -654,9 +654,9 @@ public class SceneController : MonoBehaviour {
                 {
                     rb.isKinematic = true;
                     BALL.transform.position = default_position;
-                    Vector3 t99 = BALL.transform.position;
-                    t99.y = 0.851f;
-                    BALL.transform.position = t99;
+                    Vector3 ballposition = BALL.transform.position;
+                    ballposition.y = 0.851f;
+                    BALL.transform.position = ballposition;
                     timeatbeginingstage = Time.time;
               
                 }
@@ -1071,9 +1071,9 @@ public class SceneController : MonoBehaviour {
 
                             rb.isKinematic = true;
                             BALL.transform.position = default_position;
-                            Vector3 t99 = BALL.transform.position;
-                            t99.y = 0.851f;
-                            BALL.transform.position = t99;
+                            Vector3 ballposition = BALL.transform.position;
+                            ballposition.y = 0.851f;
+                            BALL.transform.position = ballposition;
                             timeatbeginingstage = Time.time;
                             
                         }
@@ -2065,18 +2065,18 @@ public class SceneController : MonoBehaviour {
                         float acutalDistance = maxDistance / Mathf.Abs(rb.velocity.z);
                         float timepass4 = rb.velocity.y/  9.81f;
                     
-                        float nnhh;
+                        float targetheight;
                         if (timepass4> acutalDistance)
                         {
-                             nnhh = rb.transform.position.y + rb.velocity.y * acutalDistance - acutalDistance * acutalDistance * 0.5f * 9.81f;
+                             targetheight = rb.transform.position.y + rb.velocity.y * acutalDistance - acutalDistance * acutalDistance * 0.5f * 9.81f;
                         }
                         else
                         {
-                            nnhh = rb.transform.position.y + rb.velocity.y * timepass4- timepass4 * timepass4 * 0.5f * 9.81f - (acutalDistance-timepass4) * (acutalDistance - timepass4) * 0.5f * 9.81f;
+                            targetheight = rb.transform.position.y + rb.velocity.y * timepass4- timepass4 * timepass4 * 0.5f * 9.81f - (acutalDistance-timepass4) * (acutalDistance - timepass4) * 0.5f * 9.81f;
 
 
                         }
-                        Vector3 myTarget = new Vector3(rb.transform.position.x  + rb.velocity.x * acutalDistance, nnhh, rb.transform.position.z  + rb.velocity.z * acutalDistance);
+                        Vector3 myTarget = new Vector3(rb.transform.position.x  + rb.velocity.x * acutalDistance, targetheight, rb.transform.position.z  + rb.velocity.z * acutalDistance);
                         float time5 = Vector3.Distance(PLAYER2.transform.position, realtarget(PLAYER2.transform.position, myTarget,2))/Player2_Speed;
                         if (time5 <acutalDistance)
                         {
@@ -2462,18 +2462,18 @@ public class SceneController : MonoBehaviour {
                         float acutalDistance = maxDistance / Mathf.Abs(rb.velocity.z);
                         float timepass4 = rb.velocity.y / 9.81f;
 
-                        float nnhh;
+                        float targetheight;
                         if (timepass4 > acutalDistance)
                         {
-                            nnhh = rb.transform.position.y + rb.velocity.y * acutalDistance - acutalDistance * acutalDistance * 0.5f * 9.81f;
+                            targetheight = rb.transform.position.y + rb.velocity.y * acutalDistance - acutalDistance * acutalDistance * 0.5f * 9.81f;
                         }
                         else
                         {
-                            nnhh = rb.transform.position.y + rb.velocity.y * timepass4 - timepass4 * timepass4 * 0.5f * 9.81f - (acutalDistance - timepass4) * (acutalDistance - timepass4) * 0.5f * 9.81f;
+                            targetheight = rb.transform.position.y + rb.velocity.y * timepass4 - timepass4 * timepass4 * 0.5f * 9.81f - (acutalDistance - timepass4) * (acutalDistance - timepass4) * 0.5f * 9.81f;
 
 
                         }
-                        Vector3 myTarget = new Vector3(rb.transform.position.x + rb.velocity.x * acutalDistance, nnhh, rb.transform.position.z + rb.velocity.z * acutalDistance);
+                        Vector3 myTarget = new Vector3(rb.transform.position.x + rb.velocity.x * acutalDistance, targetheight, rb.transform.position.z + rb.velocity.z * acutalDistance);
                         float time5 = Vector3.Distance(PLAYER1.transform.position, realtarget(PLAYER1.transform.position, myTarget,1)) / Player1_Speed;
                         if (time5 < acutalDistance)
                         {
@@ -2731,11 +2731,11 @@ public class SceneController : MonoBehaviour {
                     { 
 
                         didAdjustBall = true;
-                        float lib = (timeToCollide - Time.time) * (timeToCollide - Time.time) * 0.5f * 9.81f;
+                        float falldistance = (timeToCollide - Time.time) * (timeToCollide - Time.time) * 0.5f * 9.81f;
 
                         float more;
 
-                        if (lib  <= (BALL.transform.position.y- 0.07f))
+                        if (falldistance  <= (BALL.transform.position.y- 0.07f))
                         {
 
                             more = -(((BALL.transform.position.y- 0.07f)- (timeToCollide - Time.time) * (timeToCollide - Time.time) * 0.5f * 9.81f) / (timeToCollide - Time.time));

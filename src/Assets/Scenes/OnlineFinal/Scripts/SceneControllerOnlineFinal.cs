@@ -3325,7 +3325,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
     }
     void COMPUTERTURN()
     {
-        bool gg = false;
+        bool shortball = false;
         BALL.GetComponent<TrailRenderer>().materials[0].color = Color.blue;
         if(howtoplay && phasehowtoplay == 3) {
             phasehowtoplay = 4;
@@ -3392,7 +3392,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                 if (Random.Range(0, 10) > 9)
                 {
                     Target.z = -3.0f;
-                    gg = true;
+                    shortball = true;
                     Player1NetRushing.isOn = true;
                 }
             }
@@ -3437,7 +3437,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
                 if (Random.Range(0, 10) > 9)
                 {
                     Target.z = -3.0f;
-                    gg = true;
+                    shortball = true;
                     Player1NetRushing.isOn = true;
                 }
             }
@@ -3451,7 +3451,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
             {
                 BONUSTIME = 0.5666f;
             }
-            if (gg)
+            if (shortball)
             {
                 BONUSTIME = -0.5f + (GAMEMANAGER.Player2_Strong / 150f);
             }
