@@ -35,7 +35,7 @@ public class BallOnCollisionEnter : MonoBehaviour
         
         pos.y = 0.01f; // 평면 shadow2이니까
         GameObject shadow = Instantiate(Shade, pos, Quaternion.FromToRotation
-            (Vector3.up, collision.contacts[0].normal)) as GameObject; // 바운드 됐을 때 생기는 그림자
+            (Vector3.up, collision.contacts[0].normal)); // 바운드 됐을 때 생기는 그림자
         SceneController.hitted = false; // out 된 상태에서 맞을 때 깔끔하게 하는 역할
         Destroy(shadow, 1.0f); // 그림자 1초 뒤에 삭제
         Vector3 ballSpin = GetComponent<Rigidbody>().velocity; // 속도의 3차원 벡터

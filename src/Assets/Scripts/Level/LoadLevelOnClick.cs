@@ -7,9 +7,9 @@ public class LoadLevelOnClick : MonoBehaviour
 {
 	public void LoadScene(int level)
 	{
-		GameObject[] gameObjectsWize =
+		GameObject[] objectsMatchmaker =
 			GameObject.FindGameObjectsWithTag("Finish");
-		foreach (GameObject check in gameObjectsWize)
+		foreach (GameObject check in objectsMatchmaker)
 		{
 			if (check.gameObject.name == "Matchmaker")
 			{
