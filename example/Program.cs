@@ -27,7 +27,7 @@ public static class Program
 		return line;
 	}
 
-	// The menu's jobs, each from its start: the loading screens, the buttons, a tournament, a match's end.
+	// The menu's parts, each from its start: the loading screens, the buttons, a tournament, a match's end.
 	static void Menu()
 	{
 		Transform bar = Scenes.Make<Loading>("LoadingBar").transform;
