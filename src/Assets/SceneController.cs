@@ -2745,9 +2745,9 @@ public class SceneController : MonoBehaviour {
                         {
 
 
-                            float t1122 = (timeToCollide - Time.time) * (timeToCollide - Time.time) * 9.81f;
-                            float damping11 = 2;
-                            more = (t1122 - damping11 * (BALL.transform.position.y - 0.07f)) / (19.62f * (timeToCollide - Time.time));
+                            float fallTerm = (timeToCollide - Time.time) * (timeToCollide - Time.time) * 9.81f;
+                            float heightFactor = 2;
+                            more = (fallTerm - heightFactor * (BALL.transform.position.y - 0.07f)) / (19.62f * (timeToCollide - Time.time));
                             rb.velocity = new Vector3(rb.velocity.x, more * 9.81f, rb.velocity.z);
                         }
                     }
@@ -3855,9 +3855,9 @@ public class SceneController : MonoBehaviour {
         else
         {
 
-            float t1122 = (time) * (time) * 9.81f;
-            float damping11 = 2;
-            tmp = (t1122 - damping11 * (t11)) / (19.62f * (time));
+            float fallTerm = (time) * (time) * 9.81f;
+            float heightFactor = 2;
+            tmp = (fallTerm - heightFactor * (t11)) / (19.62f * (time));
             tmp *= 9.81f;
         }
         return new Vector3((target.x - BALL.transform.position.x) / time, tmp, (target.z - BALL.transform.position.z) / time);

@@ -2630,9 +2630,9 @@ public class SceneControllerOnlineFinal : MonoBehaviour
         h.transform.SetParent(canvas1.transform);
         Destroy(h.gameObject, 0.75f);
         howgood.gameObject.SetActive(false);
-        Vector3 hh = hit_object.point - new Vector3(0, 0, -5.4f);
-        hh = hh.normalized;
-        Vector3 distancetmp = hh * Random.Range(0, 1 - Mathf.Min(1f, (GAMEMANAGER.Player2_Goal / 100.0f))) * 3.0f;
+        Vector3 aimdirection = hit_object.point - new Vector3(0, 0, -5.4f);
+        aimdirection = aimdirection.normalized;
+        Vector3 distancetmp = aimdirection * Random.Range(0, 1 - Mathf.Min(1f, (GAMEMANAGER.Player2_Goal / 100.0f))) * 3.0f;
         Target = hit_object.point - distancetmp;
         BONUSTIME += GAMEMANAGER.Player2_Strong / 150f;
         BONUSTIME = Mathf.Min(BONUSTIME, 0.95f);
@@ -2640,7 +2640,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
         {
             OUT = false;
             if(distancetmp.normalized.magnitude < 0.2) {
-                distancetmp = hh * 0.2f;
+                distancetmp = aimdirection * 0.2f;
             }
             while(OUT == false) {
                 Target = Target + distancetmp;
@@ -2776,9 +2776,9 @@ public class SceneControllerOnlineFinal : MonoBehaviour
         h.transform.SetParent(canvas1.transform);
         Destroy(h.gameObject, 0.75f);
         howgood.gameObject.SetActive(false);
-        Vector3 hh = hit_object.point - new Vector3(0, 0, 5.4f);
-        hh = hh.normalized;
-        Vector3 distancetmp = hh * Random.Range(0, 1-Mathf.Min(1f, (GAMEMANAGER.Player1_Goal_TMP / 100.0f))) * 3.0f;
+        Vector3 aimdirection = hit_object.point - new Vector3(0, 0, 5.4f);
+        aimdirection = aimdirection.normalized;
+        Vector3 distancetmp = aimdirection * Random.Range(0, 1-Mathf.Min(1f, (GAMEMANAGER.Player1_Goal_TMP / 100.0f))) * 3.0f;
         Target = hit_object.point - distancetmp;
         BONUSTIME += GAMEMANAGER.Player1_Strong_TMP / 150f;
         BONUSTIME = Mathf.Min(BONUSTIME, 0.95f);
@@ -2801,7 +2801,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
         {
             OUT = false;
             if(distancetmp.normalized.magnitude < 0.2) {
-                distancetmp = hh * 0.2f;
+                distancetmp = aimdirection * 0.2f;
             }
             while(OUT == false) {
                 Target = Target + distancetmp;
@@ -2995,8 +2995,8 @@ public class SceneControllerOnlineFinal : MonoBehaviour
             Destroy(h.gameObject, 0.75f);
             h.transform.SetParent(canvas1.transform);
             howgood.gameObject.SetActive(false);
-            Vector3 hh = t2.normalized;
-            Vector3 distancetmp = hh * Random.Range(0, 1-Mathf.Min(1f, (GAMEMANAGER.Player1_Goal_TMP / 100.0f))) * 2.0f;
+            Vector3 aimdirection = t2.normalized;
+            Vector3 distancetmp = aimdirection * Random.Range(0, 1-Mathf.Min(1f, (GAMEMANAGER.Player1_Goal_TMP / 100.0f))) * 2.0f;
             Target = hit_object.point - distancetmp;
             BONUSTIME += GAMEMANAGER.Player1_Strong_TMP / 150f;
             BONUSTIME = Mathf.Min(BONUSTIME, 0.75f);
@@ -3004,7 +3004,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
             {
                 OUT = false;
                 if(distancetmp.normalized.magnitude < 0.2) {
-                    distancetmp = hh * 0.2f;
+                    distancetmp = aimdirection * 0.2f;
                 }
                 while(OUT == false) {
                     Target = Target + distancetmp;
@@ -3202,8 +3202,8 @@ public class SceneControllerOnlineFinal : MonoBehaviour
         Destroy(h.gameObject, 0.75f);
         h.transform.SetParent(canvas1.transform);
         howgood.gameObject.SetActive(false);
-        Vector3 hh = t2.normalized;
-        Vector3 distancetmp = hh * Random.Range(0, 1 - Mathf.Min(1f, (GAMEMANAGER.Player2_Goal / 100.0f))) * 2.0f;
+        Vector3 aimdirection = t2.normalized;
+        Vector3 distancetmp = aimdirection * Random.Range(0, 1 - Mathf.Min(1f, (GAMEMANAGER.Player2_Goal / 100.0f))) * 2.0f;
         Target = hit_object.point - distancetmp;
         BONUSTIME += GAMEMANAGER.Player2_Strong / 150f;
         BONUSTIME = Mathf.Min(BONUSTIME, 0.75f);
@@ -3211,7 +3211,7 @@ public class SceneControllerOnlineFinal : MonoBehaviour
         {
             OUT = false;
             if(distancetmp.normalized.magnitude < 0.2) {
-                distancetmp = hh * 0.2f;
+                distancetmp = aimdirection * 0.2f;
             }
             while(OUT == false) {
                 Target = Target + distancetmp;
